@@ -38,6 +38,9 @@ namespace TORTEZA.MailExaminerCommon
 	public enum Mode
 	{
 		Object,
-		ObjectAndEmlFile
+		ObjectAndEmlFile,
+		NO_ACCEPT,
+		IdMode,
+		FolderMode
 	}
 }
