@@ -108,9 +108,6 @@ namespace TORTEZA.Writer.SysWriterCommon
     }
 }
 
-// Named in the usings of the first commit's files; it holds nothing they use.
-namespace TORTEZA.SysWriterCommon { }
-
 namespace PSTWriter
 {
     using TORTEZA.Writer;

@@ -120,7 +120,7 @@ namespace PSTWriter
                             // skip paths, so the COM wrapper is released before the variable is
                             // reused for the next attachment.
                             if (loAttachmentInRDOTaskObj != null)
-                                Marshal.ReleaseComObject(loAttachmentInRDOTaskObj);
+                                if (Marshal.IsComObject(loAttachmentInRDOTaskObj)) Marshal.ReleaseComObject(loAttachmentInRDOTaskObj);
                             loAttachmentInRDOTaskObj = null;
                         }
                     }

@@ -10,13 +10,8 @@ namespace PSTWriter
     /// are being written into a PST. Each method copies only fields that carry a value and logs
     /// failures instead of throwing.
     /// </summary>
-    public class RedemptionWriter : PSTWriter
+    public partial class RedemptionWriter : PSTWriter
     {
-        /// <summary>
-        /// Shared log for every writer instance. It must be assigned before either mapping method
-        /// runs, because the catch blocks write to it.
-        /// </summary>
-        public static Logger.ExceptionLogger m_objLogFile;
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Boolean JournalItemToRDOJrnl(JournalItem JrnlItem, ref RDOJournalItem rdoJrnlObj)
@@ -123,7 +118,7 @@ namespace PSTWriter
                                 // The COM reference is released straight away so RDO attachment
                                 // objects do not pile up until garbage collection during large
                                 // exports.
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoAttachment);
+                                if (System.Runtime.InteropServices.Marshal.IsComObject(rdoAttachment)) System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoAttachment);
                                 rdoAttachment = null;
                             }
                         }

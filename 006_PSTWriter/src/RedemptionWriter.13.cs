@@ -20,11 +20,6 @@ namespace PSTWriter
 {
     public partial class RedemptionWriter : PSTWriter
     {
-        /// <summary>
-        /// This logger is shared by all instances and must be assigned before any call fails, or
-        /// the catch block itself throws.
-        /// </summary>
-        public static Logger.ExceptionLogger m_objLogFile;
                 
         #region Get Embedded Attachment To RDOAttachmentEmb(System namespace) object.
         /// <summary>
@@ -302,21 +297,21 @@ namespace PSTWriter
                 // or closing down the outlook session somewhere.
                 // Please do not close existing session of Outlook.
 
-                if (null != rdoEmailEmbedded) { System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoEmailEmbedded); }
+                if (null != rdoEmailEmbedded) { if (System.Runtime.InteropServices.Marshal.IsComObject(rdoEmailEmbedded)) System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoEmailEmbedded); }
                 // Only the embedded items created in this method are released here. The parent
                 // objects came from the caller and are left for the caller to release.
                 rdoEmailEmbedded = null;
-                if (null != rdoContactEmbedded) { System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoContactEmbedded); }
+                if (null != rdoContactEmbedded) { if (System.Runtime.InteropServices.Marshal.IsComObject(rdoContactEmbedded)) System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoContactEmbedded); }
                 rdoContactEmbedded = null;
-                if (null != rdoApptEmbedded) { System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoApptEmbedded); }
+                if (null != rdoApptEmbedded) { if (System.Runtime.InteropServices.Marshal.IsComObject(rdoApptEmbedded)) System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoApptEmbedded); }
                 rdoApptEmbedded = null;
-                if (null != rdoNoteItemEmbedded) { System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoNoteItemEmbedded); }
+                if (null != rdoNoteItemEmbedded) { if (System.Runtime.InteropServices.Marshal.IsComObject(rdoNoteItemEmbedded)) System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoNoteItemEmbedded); }
                 rdoNoteItemEmbedded = null;
-                if (null != rdoTaskItemEmbedded) { System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoTaskItemEmbedded); }
+                if (null != rdoTaskItemEmbedded) { if (System.Runtime.InteropServices.Marshal.IsComObject(rdoTaskItemEmbedded)) System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoTaskItemEmbedded); }
                 rdoTaskItemEmbedded = null;
-                if (null != rdoJournalItemEmbedded) { System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoJournalItemEmbedded); }
+                if (null != rdoJournalItemEmbedded) { if (System.Runtime.InteropServices.Marshal.IsComObject(rdoJournalItemEmbedded)) System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoJournalItemEmbedded); }
                 rdoJournalItemEmbedded = null;
-                if (null != rdoDistLstEmbedded) { System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoDistLstEmbedded); }
+                if (null != rdoDistLstEmbedded) { if (System.Runtime.InteropServices.Marshal.IsComObject(rdoDistLstEmbedded)) System.Runtime.InteropServices.Marshal.ReleaseComObject(rdoDistLstEmbedded); }
                 rdoDistLstEmbedded = null;
                 
                 // The folder reference is only dropped, not released.

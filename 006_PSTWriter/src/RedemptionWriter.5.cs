@@ -18,25 +18,8 @@ namespace PSTWriter
     /*!
     This class is used to create PST file using Redemption
     */
-    public class RedemptionWriter : PSTWriter
+    public partial class RedemptionWriter : PSTWriter
     {
-        private const string CLASS_NAME = "RedemptionWriter";
-        /// <summary>
-        /// The logger is static, so every instance writes to the same log.
-        /// </summary>
-        public static ExceptionLogger m_objLogFile;
-
-        /// <summary>
-        /// The directory of this file holds the temporary Attach folder used while attachments are
-        /// copied.
-        /// </summary>
-        public String m_pstFileName = null;
-        
-        Redemption.RDOSession m_RDOSessionForDest = null;
-        /// <summary>
-        /// Segment walks and folder creation start from this root folder.
-        /// </summary>
-        Redemption.RDOFolder m_RDOFolderDest = null;
 
         #region SaveJournalItemToPST
         //! SaveJournalItemToPST  function.

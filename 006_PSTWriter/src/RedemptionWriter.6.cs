@@ -136,7 +136,7 @@ namespace PSTWriter
                         {
                             if (null != attachment)
                             {
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(attachment);
+                                if (System.Runtime.InteropServices.Marshal.IsComObject(attachment)) System.Runtime.InteropServices.Marshal.ReleaseComObject(attachment);
                             }
                             attachment = null;
                         }

@@ -245,7 +245,7 @@ namespace PSTWriter
                             // including continue and exceptions, so a single item with many
                             // attachments does not hold COM objects until garbage collection.
                             if (!Object.ReferenceEquals(null, rdoAttach))
-                                Marshal.ReleaseComObject(rdoAttach);
+                                if (Marshal.IsComObject(rdoAttach)) Marshal.ReleaseComObject(rdoAttach);
                             rdoAttach = null;
                         }
                     }

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace PSTWriter
 {
-    public partial class RedemptionWriter : Writer.PSTWriter
+    public partial class RedemptionWriter : PSTWriter
     {
         #region isItemFromAllowedDomainWithEmbeded
 
@@ -117,7 +117,7 @@ namespace PSTWriter
                             // released once per iteration. Nulling it stops the next iteration
                             // from releasing the same object again.
                             if (null != RDOAttach)
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(RDOAttach);
+                                if (System.Runtime.InteropServices.Marshal.IsComObject(RDOAttach)) System.Runtime.InteropServices.Marshal.ReleaseComObject(RDOAttach);
                             RDOAttach = null;
                         }
                     }

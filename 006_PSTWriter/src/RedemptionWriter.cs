@@ -12,13 +12,14 @@ using Microsoft.Win32.SafeHandles;
 using Microsoft.Win32;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+using CreateParams = TORTEZA.Writer.CreateParams;
 
 namespace PSTWriter
 {
     public partial class RedemptionWriter : PSTWriter
     {
         private const string CLASS_NAME = "RedemptionWriter";
-        public static Logger.ExceptionLogger m_objLogFile = null;
+        public static Logger.ExceptionLogger m_objLogFile = new Logger.ExceptionLogger(CLASS_NAME);
         private int m_splitPstCount = 0;
         private double m_PSTMaxFileSize = CommonMessageLiterals.PSTMaxFileSizeLimit;
         public string m_pstFileName = null;
@@ -513,7 +514,7 @@ namespace PSTWriter
 
                 AppointmentItem aPointmentItem = (AppointmentItem)p_messageItem;
 
-                RDOAppointmentItem ua = setProperties(aPointmentItem, objFolder);                            
+                bool ua = setProperties(aPointmentItem, objFolder);                            
             }
             catch (Exception excep)
             {
