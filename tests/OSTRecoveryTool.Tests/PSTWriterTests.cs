@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using TORTEZA.SysMessagingItems;
+using TORTEZA.Writer;
+using TORTEZA.Writer.SysWriterCommon;
+using Xunit;
+
+namespace OSTRecoveryTool.Tests
+{
+    public class PSTWriterTests
+    {
+        private static readonly string WRITER_DLL = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Writers", "PSTWriter.dll");
+
+        internal static IWriter NewWriter(string p_strPath, long p_lSizeLimit = 19)
+        {
+            CreateWriterParams l_objParams = new CreateWriterParams { objMode = Mode.PST, p_strPath = p_strPath, SizeLimit = p_lSizeLimit };
+            return (IWriter)new TORTEZA.WriterManager.WriterManager().GetWriter(WRITER_DLL, "RedemptionWriterFactory", new object[] { l_objParams });
+        }
+
+        internal static Folder NewFolder(string p_strPath, FolderType p_Type)
+        {
+            Folder l_objFolder = new Folder(new FolderID("reader", "box", p_strPath.GetHashCode().ToString("X")), "box", "", p_strPath.TrimStart('\\'));
+            l_objFolder.m_folderPath = p_strPath;
+            l_objFolder.m_FolderType = p_Type;
+            return l_objFolder;
+        }
+
+        private static bool Add(IWriter p_objWriter, Folder p_objFolder, GenericMessageItem p_objItem)
+        {
+            return p_objWriter.AddItem(p_objFolder, new CreateParams { objGenericMsgItem = p_objItem });
+        }
+
+        private static string NewDir()
+        {
+            string l_strDir = Path.Combine(Path.GetTempPath(), "pst" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(l_strDir);
+            return l_strDir;
+        }
+
+        [Fact]
+        public void EveryItemTypeLandsInTheStoreUnderItsFolder()
+        {
+            string l_strPst = Path.Combine(NewDir(), "X.pst");
+            IWriter l_objWriter = NewWriter(l_strPst);
+            List<string> l_lstSucceeded = new List<string>(), l_lstFailed = new List<string>();
+            ((PSTWriter.PSTWriter)l_objWriter).OnExportSuccess += i => l_lstSucceeded.Add(i.FolderPath);
+            ((PSTWriter.PSTWriter)l_objWriter).OnExportFailure += i => l_lstFailed.Add(i.ErrorMsg);
+
+            Mail l_objForwarded = new Mail { Subject = "Inner mail", SenderName = "Ann", To = "bob@example.com" };
+            Mail l_objMail = new Mail { Subject = "Quarterly report", SenderName = "Ann", SenderEmailAddress = "ann@example.com", To = "bob@example.com", Body = "See attached." };
+            l_objMail.Attachments.Add(new Attachment { FileName = "notes.txt", DisplayName = "notes.txt", AsArray = new byte[] { 65, 66, 67 }, Type = 1, Position = 1 });
+            l_objMail.Attachments.Add(new Attachment { FileName = "Inner mail", DisplayName = "Inner mail", IsEmbeded = true, EmbeddedMessage = l_objForwarded, Position = 2 });
+
+            AppointmentItem l_objMeeting = new AppointmentItem { Subject = "Weekly sync", Location = "Room 4", Start = new DateTime(2026, 1, 5, 9, 0, 0), End = new DateTime(2026, 1, 5, 10, 0, 0), IsRecurring = true, RequiredAttendees = "Bob; Cy" };
+            l_objMeeting.RecurrenceObject = new Recurrence { RecurrencePattern = RecType.Weekly, RecurrenceStartDate = new DateTime(2026, 1, 5), WeeklyRecurrence = new WeeklyRecurrence { Interval = 1, WeekDays = "1;3", NoEndDate = true } };
+
+            DistListItem l_objList = new DistListItem { Subject = "Team", DLName = "Team" };
+            l_objList.Members.Add(new DistListEntry { Name = "Bob", EmailID = "bob@example.com", Type = "SMTP" });
+            l_objList.Members.Add(new DistListEntry { Name = "Cy", EmailID = "cy@example.com", Type = "SMTP" });
+
+            var l_arrCases = new (string, FolderType, GenericMessageItem, string)[]
+            {
+                ("\\Inbox", FolderType.Mail, l_objMail, "IPM.Note"),
+                ("\\Calendar", FolderType.Calendar, l_objMeeting, "IPM.Appointment"),
+                ("\\Contacts", FolderType.Contacts, new ContactItem { Subject = "Bob Brown", FileAs = "Brown, Bob", FirstName = "Bob", Email1Address = "bob@example.com" }, "IPM.Contact"),
+                ("\\Contacts", FolderType.Contacts, l_objList, "IPM.DistList"),
+                ("\\Notes", FolderType.Notes, new NoteItem { Subject = "Buy milk", Body = "Buy milk" }, "IPM.StickyNote"),
+                ("\\Tasks", FolderType.Tasks, new TaskItem { Subject = "File taxes", PercentComplete = 50 }, "IPM.Task"),
+                ("\\Journal", FolderType.Journal, new JournalItem { Subject = "Call with Bob", Type = "Phone call" }, "IPM.Activity"),
+            };
+            foreach (var (l_strPath, l_Type, l_objItem, l_strClass) in l_arrCases)
+            {
+                Folder l_objFolder = NewFolder(l_strPath, l_Type);
+                l_objWriter.AddFolder(l_objFolder);
+                Assert.True(Add(l_objWriter, l_objFolder, l_objItem), l_strClass);
+            }
+            Assert.False(l_objWriter.AddItem(NewFolder("\\Inbox", FolderType.Mail), new CreateParams()));
+            l_objWriter.Release();
+
+            string l_strStore = File.ReadAllText(l_strPst);
+            foreach (var (l_strPath, l_Type, l_objItem, l_strClass) in l_arrCases)
+                Assert.Contains("[Item]\nFolder: " + l_strPath + "\nMessageClass: " + l_strClass + "\n", l_strStore.Replace("\r", ""));
+            foreach (string l_strText in new[] { "Subject: Quarterly report", "DisplayName: notes.txt", "Inner mail", "Subject: Weekly sync",
+                "RequiredAttendees: Bob; Cy", "Recurrence: RecurrenceType: rdoRecurrenceWeekly", "Member: Bob; bob@example.com; SMTP",
+                "Member: Cy", "FileAs: Brown, Bob", "Subject: Buy milk", "Subject: File taxes", "Subject: Call with Bob" })
+                Assert.Contains(l_strText, l_strStore);
+            Assert.Equal(7, l_lstSucceeded.Count);
+            Assert.Equal(new[] { "Fail To Export" }, l_lstFailed);
+        }
+
+        [Fact]
+        public void StoreSplitsPastItsSizeAndNeverOverwritesAnExistingOne()
+        {
+            string l_strDir = NewDir();
+            File.WriteAllText(Path.Combine(l_strDir, "X.pst"), "an earlier export");
+            IWriter l_objWriter = NewWriter(Path.Combine(l_strDir, "X.pst"), 0);
+            Folder l_objInbox = NewFolder("\\Inbox", FolderType.Mail);
+            l_objWriter.AddFolder(l_objInbox);
+            Assert.True(Add(l_objWriter, l_objInbox, new Mail { Subject = "first" }));
+            Assert.True(Add(l_objWriter, l_objInbox, new Mail { Subject = "second" }));
+            l_objWriter.Release();
+
+            Assert.Equal("an earlier export", File.ReadAllText(Path.Combine(l_strDir, "X.pst")));
+            Assert.True(File.Exists(Path.Combine(l_strDir, "X(1).pst")));
+            Assert.Contains("Subject: first", File.ReadAllText(Path.Combine(l_strDir, "X_0.pst")));
+            Assert.Contains("Subject: second", File.ReadAllText(Path.Combine(l_strDir, "X_1.pst")));
+        }
+
+        [Fact]
+        public void NoWriterComesFromAMissingPlugIn()
+        {
+            Assert.Null(new TORTEZA.WriterManager.WriterManager().GetWriter(WRITER_DLL + ".missing", "RedemptionWriterFactory", new object[] { new CreateWriterParams() }));
+        }
+    }
+}
