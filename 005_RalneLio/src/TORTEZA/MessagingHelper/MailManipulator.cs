@@ -15,7 +15,7 @@ namespace TORTEZA.MessagingHelper
         #region Class Variables
 
         private const string CLASS_NAME = "MailManipulator";
-        private static Logger.ExceptionLogger m_objLogFile = new Logger.ExceptionLogger(CLASS_NAME);
+        private static global::Logger.ExceptionLogger m_objLogFile = new global::Logger.ExceptionLogger(CLASS_NAME);
 
         #endregion
 

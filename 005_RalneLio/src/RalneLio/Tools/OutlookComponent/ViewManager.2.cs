@@ -252,7 +252,7 @@ namespace RalneLio.Tools.OutlookComponent
                                 // EML export handles only Mail and Unknown folders. Every other
                                 // folder type is skipped before any folder is created.
                                 if (p_ExpInfoObj.ExpAs == Common.ExportAs.EML)
-                                    if (objFolder.m_FolderType != TORTEZA.SysMessagingItems.FolderType.Mail && objFolder.m_FolderType != TORTEZA.SysMessagingItems.FolderType.Unknown)
+                                    if (objFolder.m_FolderType != TORTEZA.SysMessagingItems.FolderType.Mail && objFolder.m_FolderType != TORTEZA.SysMessagingItems.FolderType.UnknownFolderType)
                                         continue;
                                 objFolder.m_folderPath = strFolderPath;
                             }
@@ -295,7 +295,7 @@ namespace RalneLio.Tools.OutlookComponent
                                 switch (objFolder.m_FolderType)
                                 {
                                     case TORTEZA.SysMessagingItems.FolderType.Mail:
-                                    case TORTEZA.SysMessagingItems.FolderType.Message:
+                                    case TORTEZA.SysMessagingItems.FolderType.Inbox:
                                         Object f_MailIdObj = dataRow["Tag"];
                                         // A null Tag on a mail row ends the whole export, not just
                                         // this folder. The finally block below still releases the
@@ -307,7 +307,7 @@ namespace RalneLio.Tools.OutlookComponent
                                         }
                                         ExportItem(f_MailIdObj, objFolder, p_ExpInfoObj);
                                         break;
-                                    case TORTEZA.SysMessagingItems.FolderType.Contact:
+                                    case TORTEZA.SysMessagingItems.FolderType.Contacts:
                                         Object f_ContactIDObj = null; 
                                         f_ContactIDObj = dataRow["Tag"];
                                         // Contact folders can hold both contacts and distribution
@@ -324,7 +324,7 @@ namespace RalneLio.Tools.OutlookComponent
                                             ExportItem((TORTEZA.SysMessagingItems.DistributionListID)f_ContactIDObj, objFolder, p_ExpInfoObj);
                                         }
                                         break;
-                                    case TORTEZA.SysMessagingItems.FolderType.Calender:
+                                    case TORTEZA.SysMessagingItems.FolderType.Calendar:
                                         TORTEZA.SysMessagingItems.AppointmentID f_AppointmentIdObj = null;
                                         // These direct casts throw if the Tag holds another type.
                                         // The exception is caught per reader, which stops the
@@ -333,13 +333,13 @@ namespace RalneLio.Tools.OutlookComponent
                                         if (null != f_AppointmentIdObj)
                                             ExportItem(f_AppointmentIdObj, objFolder, p_ExpInfoObj);
                                         break;
-                                    case TORTEZA.SysMessagingItems.FolderType.Note:
+                                    case TORTEZA.SysMessagingItems.FolderType.Notes:
                                         TORTEZA.SysMessagingItems.NoteID f_NoteIdObj = null;
                                         f_NoteIdObj = (TORTEZA.SysMessagingItems.NoteID)dataRow["Tag"];
                                         if (null != f_NoteIdObj)
                                             ExportItem(f_NoteIdObj, objFolder, p_ExpInfoObj);
                                         break;
-                                    case TORTEZA.SysMessagingItems.FolderType.Task:
+                                    case TORTEZA.SysMessagingItems.FolderType.Tasks:
                                         TORTEZA.SysMessagingItems.TaskID f_TaskIdObj = null;
                                         f_TaskIdObj = (TORTEZA.SysMessagingItems.TaskID)dataRow["Tag"];
                                         ExportItem(f_TaskIdObj, objFolder, p_ExpInfoObj);
@@ -525,7 +525,7 @@ namespace RalneLio.Tools.OutlookComponent
                             else
                             {
                                 if (p_ExpInfoObj.ExpAs == Common.ExportAs.EML)
-                                    if (objFolder.m_FolderType != TORTEZA.SysMessagingItems.FolderType.Mail && objFolder.m_FolderType != TORTEZA.SysMessagingItems.FolderType.Unknown)
+                                    if (objFolder.m_FolderType != TORTEZA.SysMessagingItems.FolderType.Mail && objFolder.m_FolderType != TORTEZA.SysMessagingItems.FolderType.UnknownFolderType)
                                         continue;
                                 // When the EML output folder was renamed, the source file name in
                                 // the folder path is replaced with the new leaf name. For example,
@@ -573,10 +573,10 @@ namespace RalneLio.Tools.OutlookComponent
                                         switch (objFolder.m_FolderType)
                                         {
                                             case TORTEZA.SysMessagingItems.FolderType.Mail://mails
-                                            case TORTEZA.SysMessagingItems.FolderType.Message:
+                                            case TORTEZA.SysMessagingItems.FolderType.Inbox:
                                                 ExportItem(dt.Rows[i]["Tag"], objFolder, p_ExpInfoObj);
                                                 break;
-                                            case TORTEZA.SysMessagingItems.FolderType.Calender://appointment
+                                            case TORTEZA.SysMessagingItems.FolderType.Calendar://appointment
                                                 // Inside the for loop, this continue skips to the
                                                 // next row. Non-mail items are never written as EML,
                                                 // even though this folder passed the EML type
@@ -585,7 +585,7 @@ namespace RalneLio.Tools.OutlookComponent
                                                     continue;
                                                 ExportItem(dt.Rows[i]["Tag"], objFolder, p_ExpInfoObj);
                                                 break;
-                                            case TORTEZA.SysMessagingItems.FolderType.Contact:
+                                            case TORTEZA.SysMessagingItems.FolderType.Contacts:
                                                 if (p_ExpInfoObj.ExpAs == Common.ExportAs.EML)
                                                     continue;
                                                 if (dt.Rows[i]["Tag"] is TORTEZA.SysMessagingItems.ContactID)
@@ -593,12 +593,12 @@ namespace RalneLio.Tools.OutlookComponent
                                                 else if (dt.Rows[i]["Tag"] is TORTEZA.SysMessagingItems.DistributionListID)
                                                     ExportItem(dt.Rows[i]["Tag"], objFolder, p_ExpInfoObj);
                                                 break;
-                                            case TORTEZA.SysMessagingItems.FolderType.Note:
+                                            case TORTEZA.SysMessagingItems.FolderType.Notes:
                                                 if (p_ExpInfoObj.ExpAs == Common.ExportAs.EML)
                                                     continue;
                                                 ExportItem(dt.Rows[i]["Tag"], objFolder, p_ExpInfoObj);
                                                 break;
-                                            case TORTEZA.SysMessagingItems.FolderType.Task:
+                                            case TORTEZA.SysMessagingItems.FolderType.Tasks:
                                                 if (p_ExpInfoObj.ExpAs == Common.ExportAs.EML)
                                                     continue;
                                                 ExportItem(dt.Rows[i]["Tag"], objFolder, p_ExpInfoObj);

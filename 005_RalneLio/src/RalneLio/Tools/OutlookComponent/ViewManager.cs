@@ -660,15 +660,15 @@ namespace RalneLio.Tools.OutlookComponent
                 // Folder types not listed here are skipped silently.
                 switch (FolderObj.m_FolderType)
                 {
-                    case FolderType.MAIL:
+                    case FolderType.Mail:
                         MailID MailIdObj = (MailID)((System.Object)ItemIdObj);
                         ExportMail(MailIdObj, FolderObj, p_ExpInfoObj);
                         break;
-                    case FolderType.CALENDAR:
+                    case FolderType.Calendar:
                         AppointmentID AppointmentIDObj = (AppointmentID)((System.Object)ItemIdObj);
                         ExportCalender(AppointmentIDObj, FolderObj, p_ExpInfoObj);
                         break;
-                    case FolderType.CONTACT:
+                    case FolderType.Contacts:
                         // Contact folders can hold both contacts and distribution lists, so the id
                         // type decides which exporter runs. Any other id type is ignored.
                         if ((System.Object)ItemIdObj is ContactID)
@@ -682,15 +682,15 @@ namespace RalneLio.Tools.OutlookComponent
                             ExportDistList(ContIdObj, FolderObj, p_ExpInfoObj);
                         }
                         break;
-                    case FolderType.NOTE:
+                    case FolderType.Notes:
                         NoteID NoteIdObj = (NoteID)((System.Object)ItemIdObj);
                         ExportNote(NoteIdObj, FolderObj, p_ExpInfoObj);
                         break;
-                    case FolderType.TASK:
+                    case FolderType.Tasks:
                         TaskID TaskIdObj = (TaskID)((System.Object)ItemIdObj);
                         ExportTask(TaskIdObj, FolderObj, p_ExpInfoObj);
                         break;
-                    case FolderType.JOURNAL:
+                    case FolderType.Journal:
                         JournalID JournalIdObj = (JournalID)((System.Object)ItemIdObj);
                         ExportJournal(JournalIdObj, FolderObj, p_ExpInfoObj);
                         break;
