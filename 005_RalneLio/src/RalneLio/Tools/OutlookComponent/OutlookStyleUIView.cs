@@ -246,12 +246,19 @@ namespace RalneLio.Tools.OutlookComponent
 
         private void ExportFinished(ArrayList p_lstMap)
         {
-            panelProgress.Visible = false;
-            menuItemExport.Enabled = toolStripButtonExport.Enabled = true;
-            using (ExportReport l_objReport = new ExportReport())
+            try
             {
-                l_objReport.ReportData = p_lstMap;
-                l_objReport.ShowDialog(this);
+                panelProgress.Visible = false;
+                menuItemExport.Enabled = toolStripButtonExport.Enabled = true;
+                using (ExportReport l_objReport = new ExportReport())
+                {
+                    l_objReport.ReportData = p_lstMap;
+                    l_objReport.ShowDialog(this);
+                }
+            }
+            catch (Exception ex)
+            {
+                m_objLogFile.LogError(CLASS_NAME, "ExportFinished", ex);
             }
         }
 

@@ -144,11 +144,15 @@ namespace RalneLio.Tools.OutlookComponent.View
             DataGridViewRow row = null;
             try
             {
-                selectedColumn = new DataGridViewColumn();
+                selectedColumn = new DataGridViewTextBoxColumn();
                 selectedColumn.HeaderText = "Selected files";
 
                 exportedColumn = new DataGridViewLinkColumn();
                 exportedColumn.HeaderText = "Exported files";
+                // Both columns are in the grid before the link settings, which Mono applies to
+                // the grid's rows.
+                dataGridViewReport.Columns.Add(selectedColumn);
+                dataGridViewReport.Columns.Add(exportedColumn);
                 // The path stays in each cell's Value, and the click handler reads it from there.
                 exportedColumn.UseColumnTextForLinkValue = true;
                 exportedColumn.Text = "Exported files";
@@ -157,9 +161,6 @@ namespace RalneLio.Tools.OutlookComponent.View
                 exportedColumn.LinkColor = System.Drawing.Color.Blue;
                 exportedColumn.TrackVisitedState = true;
                 exportedColumn.VisitedLinkColor = System.Drawing.Color.YellowGreen;
-
-                dataGridViewReport.Columns.Add(selectedColumn);
-                dataGridViewReport.Columns.Add(exportedColumn);
 
                 for (int index = 0; index < ReportData.Count; index++)
                 {
