@@ -184,6 +184,45 @@ namespace OSTRecoveryTool.Tests
         }
 
         [Fact]
+        public void MsgExportWritesMessagesThatReadBack()
+        {
+            OutlookStyleUIView l_objWindow = MainWindowTests.NewWindowWithFile(ReaderTests.LISTING, out string l_strPath);
+            SelectFolders(l_objWindow, "Inbox", "Journal");
+            string l_strDest = NewDestination();
+
+            ViewManager.Export(Info(Common.ExportType.ExpFolders, Common.ExportAs.MSG, l_strDest));
+            string l_strBox = Path.Combine(l_strDest, l_strPath.Substring(l_strPath.LastIndexOf('\\') + 1));
+            using (MsgReader.Outlook.Storage.Message l_objMessage = new MsgReader.Outlook.Storage.Message(Path.Combine(l_strBox, "Inbox", "PrinoVex_Hello.msg")))
+            {
+                Assert.Equal("Hello", l_objMessage.Subject);
+                Assert.Equal("ann@example.com", l_objMessage.Sender.Email);
+                Assert.Contains("line one", l_objMessage.BodyText);
+                Assert.Equal(2, l_objMessage.Attachments.Count);
+            }
+            using (MsgReader.Outlook.Storage.Message l_objEntry = new MsgReader.Outlook.Storage.Message(Path.Combine(l_strBox, "Journal", "PrinoVex_Call.msg")))
+                Assert.Equal(MsgReader.Outlook.MessageType.Journal, l_objEntry.Type);
+        }
+
+        [Fact]
+        public void PdfExportWritesDocumentsWithTheHeaderAndBody()
+        {
+            OutlookStyleUIView l_objWindow = MainWindowTests.NewWindowWithFile(ReaderTests.LISTING.Replace("Body: line one\\nline two", "Body: line one\\n" + string.Concat(Enumerable.Repeat("long line of text\\n", 80)) + "the end"), out string l_strPath);
+            SelectFolders(l_objWindow, "Inbox");
+            string l_strDest = NewDestination();
+
+            ViewManager.Export(Info(Common.ExportType.ExpFolders, Common.ExportAs.PDF, l_strDest));
+            string l_strPdf = Path.Combine(l_strDest, l_strPath.Substring(l_strPath.LastIndexOf('\\') + 1), "Inbox", "PrinoVex_Hello.pdf");
+            using (UglyToad.PdfPig.PdfDocument l_objPdf = UglyToad.PdfPig.PdfDocument.Open(l_strPdf))
+            {
+                string l_strText = string.Concat(l_objPdf.GetPages().Select(p => p.Text));
+                Assert.Contains("Subject: Hello", l_strText);
+                Assert.Contains("line one", l_strText);
+                Assert.Contains("the end", l_strText);
+                Assert.True(l_objPdf.NumberOfPages > 1);
+            }
+        }
+
+        [Fact]
         public void ReportShowsARowForEachMapEntry()
         {
             using (ExportReport l_objReport = new ExportReport())
