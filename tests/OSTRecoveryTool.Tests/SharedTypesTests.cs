@@ -1,5 +1,5 @@
-using System.Collections;
 using System.IO;
+using RalneLio.Tools.OutlookComponent;
 using TORTEZA.MemoryMappedFiles;
 using TORTEZA.SysMessagingItems;
 using Xunit;
@@ -27,14 +27,16 @@ namespace OSTRecoveryTool.Tests
         {
             FolderID l_objID = new FolderID("reader", "box", "folder7");
             l_objID.m_FolderType = 1;
-            Assert.Equal("folder7", FolderID.GetFolderObject(l_objID.GetUniqueFolderID()).m_strFolderID);
-
-            ArrayList l_arrSelected = new ArrayList { l_objID };
             FolderID l_objCopy = FolderID.GetFolderObject(l_objID.GetUniqueFolderID());
-            Assert.True(l_arrSelected.Contains(l_objCopy));
-            l_arrSelected.Remove(l_objCopy);
-            Assert.Empty(l_arrSelected);
-            Assert.False(new ArrayList { l_objID }.Contains(new FolderID("reader", "box", "folder8")));
+            Assert.Equal("folder7", l_objCopy.m_strFolderID);
+
+            ViewManager.m_SelectedMailFolders = null;
+            ViewManager.AddFolderIdToSelectedList(l_objID, true);
+            ViewManager.AddFolderIdToSelectedList(l_objCopy, true);
+            ViewManager.AddFolderIdToSelectedList(new FolderID("reader", "box", "folder8"), true);
+            Assert.Equal(2, ViewManager.m_SelectedMailFolders["reader"].Count);
+            ViewManager.AddFolderIdToSelectedList(l_objCopy, false);
+            Assert.Single(ViewManager.m_SelectedMailFolders["reader"]);
         }
 
         [Fact]
