@@ -67,6 +67,8 @@ namespace TORTEZA.Writer
                     l_objInfo.Subject = p_objParams.objGenericMsgItem.Subject;
                     string l_strFolder = p_objParams.DestinationFolderPath.TrimEnd('\\') + "\\";
                     string l_strName = RemoveInvalidChars(p_objParams.DestinationFileNameWithoutExtension);
+                    if (l_strName.Length == 0)
+                        l_strName = "Untitled";
                     string l_strPath = l_strFolder + l_strName + Extension;
                     for (int l_nCount = 1; File.Exists(l_strPath); l_nCount++)
                         l_strPath = l_strFolder + l_strName + "(" + l_nCount + ")" + Extension;
@@ -97,13 +99,16 @@ namespace TORTEZA.Writer
         {
         }
 
-        private static string RemoveInvalidChars(string p_strName)
+        /// <summary>
+        /// The name without the characters a Windows file name cannot hold.
+        /// </summary>
+        public static string RemoveInvalidChars(string p_strName)
         {
             StringBuilder l_objName = new StringBuilder();
             foreach (char l_cChar in p_strName ?? string.Empty)
                 if (l_cChar >= ' ' && "\\/:*?\"<>|".IndexOf(l_cChar) < 0)
                     l_objName.Append(l_cChar);
-            return l_objName.Length == 0 ? "Untitled" : l_objName.ToString();
+            return l_objName.ToString();
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Text;
 using System.Xml;
 using TORTEZA.Reader.Reader2;
 using TORTEZA.SysMessagingItems;
@@ -146,11 +145,7 @@ namespace RalneLio.Tools.OutlookComponent
         /// </summary>
         internal static string RemoveInvalidCharsFromFileName(string p_strFileName)
         {
-            StringBuilder l_objName = new StringBuilder();
-            foreach (char l_cChar in p_strFileName ?? string.Empty)
-                if (l_cChar >= ' ' && "\\/:*?\"<>|".IndexOf(l_cChar) < 0)
-                    l_objName.Append(l_cChar);
-            return l_objName.ToString().Trim();
+            return TORTEZA.Writer.FileWriter.RemoveInvalidChars(p_strFileName).Trim();
         }
 
         /// <summary>

@@ -16,7 +16,6 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.ViewUserControls
     {
         #region Class Variables
 
-        protected const string CLASS_NAME = "ViewUserControl";
         internal const string SELECT_COLUMN = "Select All";
         internal const string TAG_COLUMN = "Tag";
 
