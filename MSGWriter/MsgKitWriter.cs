@@ -29,7 +29,7 @@ namespace MSGWriter
         protected override void WriteItem(GenericMessageItem p_objItem, string p_strPath)
         {
             using (Email l_objMessage = ToMessage(p_objItem))
-                l_objMessage.Save(p_strPath);
+                ((dynamic)l_objMessage).Save(p_strPath); // the Save of the message's own MsgKit class: it is not virtual
             if ((p_objItem is NoteItem || p_objItem is JournalItem || p_objItem is DistListItem) && !string.IsNullOrEmpty(p_objItem.MessageClass))
                 SetMessageClass(p_strPath, p_objItem.MessageClass);
         }
@@ -136,7 +136,7 @@ namespace MSGWriter
                 {
                     MemoryStream l_objEmbedded = new MemoryStream();
                     using (Email l_objInner = ToMessage((GenericMessageItem)l_objAttachment.EmbeddedMessage))
-                        l_objInner.Save(l_objEmbedded);
+                        ((dynamic)l_objInner).Save(l_objEmbedded);
                     l_objEmbedded.Position = 0;
                     l_objMessage.Attachments.Add(l_objEmbedded, (l_objAttachment.FileName ?? "Untitled") + ".msg");
                 }

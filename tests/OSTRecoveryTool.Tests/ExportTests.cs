@@ -186,8 +186,8 @@ namespace OSTRecoveryTool.Tests
         [Fact]
         public void MsgExportWritesMessagesThatReadBack()
         {
-            OutlookStyleUIView l_objWindow = MainWindowTests.NewWindowWithFile(ReaderTests.LISTING, out string l_strPath);
-            SelectFolders(l_objWindow, "Inbox", "Journal");
+            OutlookStyleUIView l_objWindow = MainWindowTests.NewWindowWithFile(ReaderTests.LISTING + "[Folder]\nPath: \\Calendar\nType: Calendar\n[Item]\nMessageClass: IPM.Appointment\nSubject: Dentist\nLocation: Clinic\nStart: 2024-03-12 14:00\nEnd: 2024-03-12 15:00\n", out string l_strPath);
+            SelectFolders(l_objWindow, "Inbox", "Journal", "Calendar");
             string l_strDest = NewDestination();
 
             ViewManager.Export(Info(Common.ExportType.ExpFolders, Common.ExportAs.MSG, l_strDest));
@@ -201,6 +201,11 @@ namespace OSTRecoveryTool.Tests
             }
             using (MsgReader.Outlook.Storage.Message l_objEntry = new MsgReader.Outlook.Storage.Message(Path.Combine(l_strBox, "Journal", "PrinoVex_Call.msg")))
                 Assert.Equal(MsgReader.Outlook.MessageType.Journal, l_objEntry.Type);
+            using (MsgReader.Outlook.Storage.Message l_objAppointment = new MsgReader.Outlook.Storage.Message(Path.Combine(l_strBox, "Calendar", "PrinoVex_Dentist.msg")))
+            {
+                Assert.Equal(MsgReader.Outlook.MessageType.Appointment, l_objAppointment.Type);
+                Assert.Equal("Clinic", l_objAppointment.Appointment.Location);
+            }
         }
 
         [Fact]
