@@ -63,6 +63,16 @@ namespace OSTRecoveryTool.Tests
         }
 
         [Fact]
+        public void AddFileRefusesAnUnreadableFileAndOneOpenAlready()
+        {
+            OutlookStyleUIView l_objWindow = NewWindowWithFile(ReaderTests.LISTING, out string l_strPath);
+            int l_nNodes = l_objWindow.folderTreeView.Nodes.Count;
+            Assert.False(ViewManager.AddFile(ReaderTests.WriteListing("[Folder]\nPath: \\Inbox\n[Item]\nNoSuchField: x\n"), ScanType.QuickScan));
+            Assert.False(ViewManager.AddFile(l_strPath, ScanType.QuickScan));
+            Assert.Equal(l_nNodes, l_objWindow.folderTreeView.Nodes.Count);
+        }
+
+        [Fact]
         public void SelectingAFolderFillsItsViewAndSelectAllChecksEveryRow()
         {
             OutlookStyleUIView l_objWindow = NewWindowWithFile(ReaderTests.LISTING, out string l_strPath);

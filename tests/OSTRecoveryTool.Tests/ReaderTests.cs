@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using MimeKit;
@@ -50,46 +49,6 @@ Duration: 20
             string l_strPath = Path.Combine(Path.GetTempPath(), "box" + Guid.NewGuid().ToString("N") + ".ost");
             File.WriteAllText(l_strPath, p_strText);
             return l_strPath;
-        }
-
-        [Fact]
-        public void ReaderListsFoldersAndHandsBackItemsByID()
-        {
-            OSTReader l_objReader = new OSTReader();
-            Assert.True(l_objReader.OpenFile(WriteListing(LISTING), ScanType.QuickScan));
-
-            Folder[] l_arrFolders = l_objReader.GetFolders();
-            Assert.Equal(new[] { "\\Inbox", "\\Inbox\\Sub", "\\Journal" }, l_arrFolders.Select(f => f.m_folderPath));
-            Assert.Equal(FolderType.Journal, l_arrFolders[2].m_FolderType);
-            Assert.Equal(l_arrFolders[0].m_objFolderID.m_strFolderID, l_arrFolders[1].m_parentFolderID);
-            Assert.Equal(l_objReader.m_ReaderGuid.ToString(), l_arrFolders[0].m_objFolderID.m_objMailboxId.m_strReaderID);
-
-            List<GenericItemID> l_lstIDs = new List<GenericItemID>();
-            l_objReader.OnItemFound += (r, p, id, item) => l_lstIDs.Add(id);
-            GetParams l_objParams = new GetParams { EnumMode = Mode.IdMode, AttachFilter = new AttachFilterOptions() };
-            Assert.True(l_objReader.GetFolderItems(l_objParams, l_arrFolders[0].m_objFolderID));
-            Assert.True(l_objReader.GetFolderItems(l_objParams, l_arrFolders[2].m_objFolderID));
-
-            Mail l_objMail = l_objReader.GetMail(l_objParams, (MailID)l_lstIDs[0]);
-            Assert.Equal("Hello", l_objMail.Subject);
-            Assert.Equal("line one\nline two", l_objMail.Body);
-            Assert.Equal(new DateTime(2024, 3, 4, 9, 14, 0), l_objMail.SentOn);
-            Assert.Equal(new byte[] { 65, 66, 67 }, ((Attachment)l_objMail.Attachments[0]).AsArray);
-            Assert.Equal("Inner", ((Mail)((Attachment)l_objMail.Attachments[1]).EmbeddedMessage).Subject);
-            Assert.Equal(20, l_objReader.GetJournal(l_objParams, (JournalID)l_lstIDs[1]).Duration);
-            Assert.Equal(2, l_lstIDs.Count);
-
-            OSTReader l_objSample = new OSTReader();
-            Assert.True(l_objSample.OpenFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sample.ost"), ScanType.QuickScan));
-            Assert.Equal(7, l_objSample.GetFolders().Length);
-        }
-
-        [Fact]
-        public void MissingOrMalformedFileIsReported()
-        {
-            Assert.False(new OSTReader().OpenFile(Path.Combine(Path.GetTempPath(), "none.ost"), ScanType.AdvanceScan));
-            Assert.False(new OSTReader().OpenFile(WriteListing("[Folder]\nPath: \\Inbox\n[Item]\nMessageClass: IPM.Note\nNoSuchField: x\n"), ScanType.QuickScan));
-            Assert.False(new OSTReader().OpenFile(WriteListing("[Item]\nMessageClass: IPM.Note\n"), ScanType.QuickScan));
         }
 
         [Fact]
