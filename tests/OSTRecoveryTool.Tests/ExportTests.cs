@@ -80,7 +80,9 @@ namespace OSTRecoveryTool.Tests
                 }
                 Assert.Equal(new[] { Common.Strings.Company, Common.Strings.Company, Common.Strings.Company }, l_lstAlerts);
 
+                // A drive root has no parent and is taken as it is.
                 l_objView.treeViewFolders.Nodes[0].Nodes[0].Checked = true;
+                l_objView.DestPath = Path.GetPathRoot(Path.GetTempPath());
                 l_objPresenter.ExportClicked();
                 Assert.False(l_objView.ExportCanceled);
                 Assert.Equal(2, ViewManager.m_SelectedMailFolders.Values.Single().Count);

@@ -112,5 +112,22 @@ namespace OSTRecoveryTool.Tests
         {
             Assert.Null(new TORTEZA.WriterManager.WriterManager().GetWriter(WRITER_DLL + ".missing", "RedemptionWriterFactory", new object[] { new CreateWriterParams() }));
         }
+
+        [Fact]
+        public void TheFactoryIsFoundBesideATypeThatFailsToLoad()
+        {
+            // The plug-in's other class derives from a class in an assembly that is gone.
+            string l_strDir = NewDir();
+            string l_strGone = Path.Combine(l_strDir, "Gone.dll");
+            Microsoft.CSharp.CSharpCodeProvider l_objCompiler = new Microsoft.CSharp.CSharpCodeProvider();
+            l_objCompiler.CompileAssemblyFromSource(new System.CodeDom.Compiler.CompilerParameters { OutputAssembly = l_strGone }, "public class Gone {}");
+            System.CodeDom.Compiler.CompilerParameters l_objPlugIn = new System.CodeDom.Compiler.CompilerParameters(new[] { l_strGone, typeof(IWriterFactory).Assembly.Location }) { OutputAssembly = Path.Combine(l_strDir, "PlugIn.dll") };
+            Assert.Empty(l_objCompiler.CompileAssemblyFromSource(l_objPlugIn, "public class Broken : Gone {} public class Factory : TORTEZA.Writer.SysWriterCommon.IWriterFactory "
+                + "{ public override object CreateInstance(TORTEZA.Writer.SysWriterCommon.CreateWriterParams p) { return p; } }").Errors);
+            File.Delete(l_strGone);
+
+            CreateWriterParams l_objParams = new CreateWriterParams();
+            Assert.Same(l_objParams, new TORTEZA.WriterManager.WriterManager().GetWriter(l_objPlugIn.OutputAssembly, "Factory", new object[] { l_objParams }));
+        }
     }
 }

@@ -271,7 +271,7 @@ namespace TORTEZA.MemoryMappedFiles
 		/// null pointer means a 32-bit move.
 		/// </summary>
 		[DllImport("kernel32.dll", SetLastError = true, CharSet = CharSet.Auto)]
-		public static extern unsafe ulong SetFilePointer(
+		public static extern unsafe uint SetFilePointer(
 			IntPtr hFile,
 			uint lDistanceToMove,
 			int* lpDistanceToMoveHigh,

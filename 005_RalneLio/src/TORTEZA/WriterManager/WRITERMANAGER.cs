@@ -89,8 +89,15 @@ namespace TORTEZA.WriterManager
 			{
 				types=ass.GetTypes();
 			}
-			catch(Exception)
+			catch(ReflectionTypeLoadException ex)
 			{
+				// The types that did load are still searched for the factory.
+				m_objLogFile.Error(ex.Message + "\n" + ex.StackTrace);
+				types=Array.FindAll(ex.Types, l_type => l_type!=null);
+			}
+			catch(Exception ex)
+			{
+				m_objLogFile.Error(ex.Message + "\n" + ex.StackTrace);
 			}
 
 			if(types==null)

@@ -94,9 +94,9 @@ namespace RalneLio.Tools.OutlookComponent
                 }
 
                 // Only the parent of DestPath has to exist. For example, "D:\Export\Mail" passes
-                // when "D:\Export" exists.
+                // when "D:\Export" exists. A drive root has no parent, so the root itself must exist.
                 if (false == System.IO.Directory.Exists(
-                    System.IO.Path.GetDirectoryName(m_ExpOptViewObj.DestPath)))
+                    System.IO.Path.GetDirectoryName(m_ExpOptViewObj.DestPath) ?? m_ExpOptViewObj.DestPath))
                 {
                     PrinoVex.Gadgets.Util.ShowAlert(Common.Strings.Company, Common.Strings.Company + " "
                     + Common.Strings.Product, Common.Message.DEST_DIR_DOES_NOT_EXITS,

@@ -116,7 +116,7 @@ namespace RalneLio.Tools.OutlookComponent
                             string evenshort = destpath;
                             // This strips the extension so the length checks below measure only
                             // the folder and the file name.
-                            evenshort = evenshort.Remove(evenshort.IndexOf(".eml"));
+                            evenshort = evenshort.Remove(evenshort.LastIndexOf(".eml"));
                             int checknum = 0;
                             checknum = strFileNameWithoutExt.Length;
                             // The name is truncated only when the bare file name is itself over
@@ -158,12 +158,14 @@ namespace RalneLio.Tools.OutlookComponent
                         }
                         // Name clashes are resolved by adding "(1)", "(2)" and so on until no file
                         // exists, giving names like "name(1).eml". The suffix is built from the
-                        // untruncated name, and it goes into whatever folder destpath currently
-                        // points to.
+                        // name as destpath holds it, truncated or not, and it goes into whatever
+                        // folder destpath currently points to.
                         int nDupliCount = 1;
+                        string strDestName = destpath.Substring(destpath.LastIndexOf("\\") + 1);
+                        strDestName = strDestName.Remove(strDestName.LastIndexOf(".eml"));
                         while (File.Exists(destpath))
                         {
-                            string strTempFile = strFileNameWithoutExt + "(" + Convert.ToString(nDupliCount++) + ").eml";
+                            string strTempFile = strDestName + "(" + Convert.ToString(nDupliCount++) + ").eml";
                             string strTemp = destpath.Remove(destpath.LastIndexOf("\\"));
                             destpath = strTemp + "\\" + strTempFile;
                         }//end while
@@ -261,7 +263,7 @@ namespace RalneLio.Tools.OutlookComponent
                             if (string.IsNullOrEmpty(AppointmentItemObj.Subject) == true)
                                 Parameters.DestinationFileNameWithoutExtension = "no_Subject_Calendar";
                             else
-                                Parameters.DestinationFileNameWithoutExtension = AppointmentItemObj.Subject;
+                                Parameters.DestinationFileNameWithoutExtension = RemoveInvalidCharsFromFileName(AppointmentItemObj.Subject);
 
                             #region For Demo Version
 
@@ -450,7 +452,7 @@ namespace RalneLio.Tools.OutlookComponent
                             if (string.IsNullOrEmpty(NoteItemObj.Subject) == true)
                                 Parameters.DestinationFileNameWithoutExtension = "no_Subject_Note";
                             else
-                                Parameters.DestinationFileNameWithoutExtension = NoteItemObj.Subject;
+                                Parameters.DestinationFileNameWithoutExtension = RemoveInvalidCharsFromFileName(NoteItemObj.Subject);
 
                             #region For Demo Version
 
@@ -512,7 +514,7 @@ namespace RalneLio.Tools.OutlookComponent
                             if (string.IsNullOrEmpty(TaskItemObj.Subject) == true)
                                 Parameters.DestinationFileNameWithoutExtension = "no_Subject_Task";
                             else
-                                Parameters.DestinationFileNameWithoutExtension = TaskItemObj.Subject;
+                                Parameters.DestinationFileNameWithoutExtension = RemoveInvalidCharsFromFileName(TaskItemObj.Subject);
 
                             #region For Demo Version
 
@@ -574,7 +576,7 @@ namespace RalneLio.Tools.OutlookComponent
                             if (string.IsNullOrEmpty(JournalItemObj.Subject) == true)
                                 Parameters.DestinationFileNameWithoutExtension = "no_Subject_Journal";
                             else
-                                Parameters.DestinationFileNameWithoutExtension = JournalItemObj.Subject;
+                                Parameters.DestinationFileNameWithoutExtension = RemoveInvalidCharsFromFileName(JournalItemObj.Subject);
 
                             #region For Demo Version
 

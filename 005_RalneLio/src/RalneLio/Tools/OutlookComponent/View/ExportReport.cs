@@ -205,10 +205,8 @@ namespace RalneLio.Tools.OutlookComponent.View
                 // in Load.
                 if (e.RowIndex != -1 && e.ColumnIndex == 1)
                 {
-                    DataGridViewSelectedCellCollection selectedCells = dataGridViewReport.SelectedCells;
-                    // Relies on the clicked link cell being the first selected cell at this point.
-                    // Its Value is the exported path.
-                    string exportedPath = selectedCells[0].Value.ToString();
+                    // The clicked link cell's Value is the exported path.
+                    string exportedPath = dataGridViewReport.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
                     System.Diagnostics.Process.Start("c:\\windows\\explorer.exe", exportedPath);
                 }
             }
