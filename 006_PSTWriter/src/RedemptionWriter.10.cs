@@ -135,6 +135,7 @@ namespace PSTWriter
                     }
                     catch (Exception exp)
                     {
+                        m_objLogFile.LogError(CLASS_NAME, "TaskItemToRDOTask", exp);
                     }
                 }
 
@@ -190,11 +191,11 @@ namespace PSTWriter
                 #region DateCompleted
                 // A date equal to this value means the source has no date, and the target keeps
                 // its own value. The same value is used for every date field below.
-                if (taskItem.DateCompleted != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (taskItem.DateCompleted != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoTaskObj.DateCompleted = taskItem.DateCompleted;
                 #endregion
                 #region DeferredDeliveryTime
-                if (taskItem.DeferredDeliveryTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (taskItem.DeferredDeliveryTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoTaskObj.DeferredDeliveryTime = taskItem.DeferredDeliveryTime;
                 #endregion
                 #region DeleteAfterSubmit
@@ -206,11 +207,11 @@ namespace PSTWriter
                     rdoTaskObj.DownloadPictures = taskItem.DownloadPictures;
                 #endregion
                 #region ExpiryTime
-                if (taskItem.ExpiryTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (taskItem.ExpiryTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoTaskObj.ExpiryTime = taskItem.ExpiryTime;
                 #endregion
                 #region FlagDueBy
-                if (taskItem.FlagDueBy != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (taskItem.FlagDueBy != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoTaskObj.FlagDueBy = taskItem.FlagDueBy;
                 #endregion
                 #region FlagIcon
@@ -296,7 +297,7 @@ namespace PSTWriter
                     rdoTaskObj.ReceivedOnBehalfOfName = taskItem.ReceivedOnBehalfOfName;
                 #endregion
                 #region ReceivedTime
-                if (taskItem.ReceivedTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (taskItem.ReceivedTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoTaskObj.ReceivedTime = taskItem.ReceivedTime;
                 #endregion
                 #region RecipientReassignmentProhibited
@@ -324,7 +325,7 @@ namespace PSTWriter
                     rdoTaskObj.ReminderSoundFile = taskItem.ReminderSoundFile;
                 #endregion
                 #region ReminderTime
-                if (taskItem.ReminderTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (taskItem.ReminderTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoTaskObj.ReminderTime = taskItem.ReminderTime;
                 #endregion
                 #region Role
@@ -361,7 +362,7 @@ namespace PSTWriter
                     rdoTaskObj.Sensitivity = taskItem.Sensitivity;
                 #endregion
                 #region SentOn
-                if (taskItem.SentOn != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (taskItem.SentOn != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoTaskObj.SentOn = taskItem.SentOn;
                 #endregion
                 #region SentOnBehalfOfEmailAddress
@@ -381,11 +382,11 @@ namespace PSTWriter
                     rdoTaskObj.SentOnBehalfOfName = taskItem.SentOnBehalfOfName;
                 #endregion
                 #region StartDate
-                if (taskItem.StartDate != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (taskItem.StartDate != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoTaskObj.StartDate = taskItem.StartDate;
                 #endregion
                 #region DueDate
-                if (taskItem.DueDate != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (taskItem.DueDate != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoTaskObj.DueDate = taskItem.DueDate;
                 #endregion
                 #region Status
@@ -434,7 +435,7 @@ namespace PSTWriter
                 #region UserDefinedProperties
 
                 #region TaskAccepted
-                // Each named property is set in its own try block with the exception discarded, so
+                // Each named property is set in its own try block with the exception logged, so
                 // one failing property does not prevent the others from being written.
                 try
                 {
@@ -443,6 +444,7 @@ namespace PSTWriter
                 }
                 catch (Exception exp)
                 {
+                    m_objLogFile.LogError(CLASS_NAME, "TaskItemToRDOTask", exp);
                 }
                 #endregion
                 #region TaskResetReminder
@@ -453,6 +455,7 @@ namespace PSTWriter
                 }
                 catch (Exception exp)
                 {
+                    m_objLogFile.LogError(CLASS_NAME, "TaskItemToRDOTask", exp);
                 }
                 #endregion
                 #region TaskDeadOccur
@@ -463,6 +466,7 @@ namespace PSTWriter
                 }
                 catch (Exception exp)
                 {
+                    m_objLogFile.LogError(CLASS_NAME, "TaskItemToRDOTask", exp);
                 }
                 #endregion
                 #region TaskHistory
@@ -474,6 +478,7 @@ namespace PSTWriter
                 }
                 catch (Exception exp)
                 {
+                    m_objLogFile.LogError(CLASS_NAME, "TaskItemToRDOTask", exp);
                 }
                 #endregion
                 #region Recurrence
@@ -486,6 +491,7 @@ namespace PSTWriter
                 }
                 catch (Exception exp)
                 {
+                    m_objLogFile.LogError(CLASS_NAME, "TaskItemToRDOTask", exp);
                 }
                 #endregion
                 #region TaskFCreator
@@ -496,6 +502,7 @@ namespace PSTWriter
                 }
                 catch (Exception exp)
                 {
+                    m_objLogFile.LogError(CLASS_NAME, "TaskItemToRDOTask", exp);
                 }
                 #endregion
                 #region Contacts
@@ -506,6 +513,7 @@ namespace PSTWriter
                 }
                 catch (Exception exp)
                 {
+                    m_objLogFile.LogError(CLASS_NAME, "TaskItemToRDOTask", exp);
                 }
                 #endregion
 

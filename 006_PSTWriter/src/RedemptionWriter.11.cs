@@ -162,7 +162,7 @@ namespace PSTWriter
                 // 1/1/4500 is the value this model uses for "no date". Any other date, including
                 // DateTime.MinValue, is copied as-is. The same rule applies to every date
                 // comparison below.
-                if (JrnlItem.DeferredDeliveryTime != System.DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (JrnlItem.DeferredDeliveryTime != System.DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoJrnlObj.DeferredDeliveryTime = JrnlItem.DeferredDeliveryTime;
                 if (JrnlItem.DeleteAfterSubmit)
                     rdoJrnlObj.DeleteAfterSubmit = JrnlItem.DeleteAfterSubmit;
@@ -179,10 +179,10 @@ namespace PSTWriter
                     rdoJrnlObj.DownloadPictures = JrnlItem.DownloadPictures;
                 if (JrnlItem.Duration > 0)
                     rdoJrnlObj.Duration = JrnlItem.Duration;
-                if (JrnlItem.ExpiryTime != System.DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (JrnlItem.ExpiryTime != System.DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoJrnlObj.ExpiryTime = JrnlItem.ExpiryTime;
 
-                if (JrnlItem.FlagDueBy != System.DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (JrnlItem.FlagDueBy != System.DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoJrnlObj.FlagDueBy = JrnlItem.FlagDueBy;
                 // FlagIcon is copied only in the range 1 to 6, and Importance (at 155) only in 0
                 // to 2. Sensitivity (at 212) is copied only in 0 to 3.
@@ -227,7 +227,7 @@ namespace PSTWriter
                     rdoJrnlObj.ReceivedOnBehalfOfEntryID = JrnlItem.ReceivedOnBehalfOfEntryID;
                 if (!string.IsNullOrEmpty(JrnlItem.ReceivedOnBehalfOfName))
                     rdoJrnlObj.ReceivedOnBehalfOfName = JrnlItem.ReceivedOnBehalfOfName;
-                if (JrnlItem.ReceivedTime != System.DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (JrnlItem.ReceivedTime != System.DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoJrnlObj.ReceivedTime = JrnlItem.ReceivedTime;
 
                 if (JrnlItem.RecipientReassignmentProhibited)
@@ -245,7 +245,7 @@ namespace PSTWriter
                     rdoJrnlObj.ReminderSet = false;
                 if (!string.IsNullOrEmpty(JrnlItem.ReminderSoundFile))
                     rdoJrnlObj.ReminderSoundFile = JrnlItem.ReminderSoundFile;
-                if (JrnlItem.ReminderTime != System.DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (JrnlItem.ReminderTime != System.DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoJrnlObj.ReminderTime = JrnlItem.ReminderTime;
 
                 if (!string.IsNullOrEmpty(JrnlItem.RTFBody))
@@ -262,7 +262,7 @@ namespace PSTWriter
 
                 if (JrnlItem.Sensitivity >= 0 && JrnlItem.Sensitivity < 4)
                     rdoJrnlObj.Sensitivity = JrnlItem.Sensitivity;
-                if (JrnlItem.SentOn != System.DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (JrnlItem.SentOn != System.DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoJrnlObj.SentOn = JrnlItem.SentOn;
                 if (!string.IsNullOrEmpty(JrnlItem.SentOnBehalfOfEmailAddress))
                     rdoJrnlObj.SentOnBehalfOfEmailAddress = JrnlItem.SentOnBehalfOfEmailAddress;
@@ -273,9 +273,9 @@ namespace PSTWriter
                 if (!string.IsNullOrEmpty(JrnlItem.SentOnBehalfOfName))
                     rdoJrnlObj.SentOnBehalfOfName = JrnlItem.SentOnBehalfOfName;
 
-                if (JrnlItem.Start != System.DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (JrnlItem.Start != System.DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoJrnlObj.Start = JrnlItem.Start;
-                if (JrnlItem.End != System.DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (JrnlItem.End != System.DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoJrnlObj.End = JrnlItem.End;
                 if (!string.IsNullOrEmpty(JrnlItem.Subject))
                     rdoJrnlObj.Subject = JrnlItem.Subject;
@@ -386,7 +386,7 @@ namespace PSTWriter
                     rdoDistLstObj.Companies = distListItem.Companies;
                 if (!string.IsNullOrEmpty(distListItem.ConversationTopic))
                     rdoDistLstObj.ConversationTopic = distListItem.ConversationTopic;
-                if (distListItem.DeferredDeliveryTime != System.DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (distListItem.DeferredDeliveryTime != System.DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoDistLstObj.DeferredDeliveryTime = distListItem.DeferredDeliveryTime;
                 if (distListItem.DeleteAfterSubmit)
                     rdoDistLstObj.DeleteAfterSubmit = distListItem.DeleteAfterSubmit;
@@ -395,10 +395,10 @@ namespace PSTWriter
 
                 if (distListItem.DownloadPictures)
                     rdoDistLstObj.DownloadPictures = distListItem.DownloadPictures;
-                if (distListItem.ExpiryTime != System.DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (distListItem.ExpiryTime != System.DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoDistLstObj.ExpiryTime = distListItem.ExpiryTime;
 
-                if (distListItem.FlagDueBy != System.DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (distListItem.FlagDueBy != System.DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoDistLstObj.FlagDueBy = distListItem.FlagDueBy;
                 if (distListItem.FlagIcon > 0 && distListItem.FlagIcon <= 6)
                     rdoDistLstObj.FlagIcon = distListItem.FlagIcon;
@@ -447,7 +447,7 @@ namespace PSTWriter
                     rdoDistLstObj.ReceivedOnBehalfOfEntryID = distListItem.ReceivedOnBehalfOfEntryID;
                 if (!string.IsNullOrEmpty(distListItem.ReceivedOnBehalfOfName))
                     rdoDistLstObj.ReceivedOnBehalfOfName = distListItem.ReceivedOnBehalfOfName;
-                if (distListItem.ReceivedTime != System.DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (distListItem.ReceivedTime != System.DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoDistLstObj.ReceivedTime = distListItem.ReceivedTime;
 
                 if (distListItem.RecipientReassignmentProhibited)
@@ -464,7 +464,7 @@ namespace PSTWriter
                     rdoDistLstObj.ReminderSet = false;
                 if (!string.IsNullOrEmpty(distListItem.ReminderSoundFile))
                     rdoDistLstObj.ReminderSoundFile = distListItem.ReminderSoundFile;
-                if (distListItem.ReminderTime != System.DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (distListItem.ReminderTime != System.DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoDistLstObj.ReminderTime = distListItem.ReminderTime;
 
                 if (!string.IsNullOrEmpty(distListItem.RTFBody))
@@ -484,7 +484,7 @@ namespace PSTWriter
                 // Sent is always set to true, whatever the source holds, and it is set before
                 // SentOn.
                 rdoDistLstObj.Sent = true;
-                if (distListItem.SentOn != System.DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (distListItem.SentOn != System.DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoDistLstObj.SentOn = distListItem.SentOn;
                 if (!string.IsNullOrEmpty(distListItem.SentOnBehalfOfEmailAddress))
                     rdoDistLstObj.SentOnBehalfOfEmailAddress = distListItem.SentOnBehalfOfEmailAddress;

@@ -111,9 +111,9 @@ namespace PSTWriter
                     oRDODistList.ConversationTopic = objDistListItem.ConversationTopic;
                 // 1/1/4500 is treated as "no date" for every date property, so only real dates are
                 // copied and the archive keeps its own default otherwise. The sentinel is parsed
-                // with the current culture, so the same parse must succeed under any culture the
+                // with the invariant culture, so the same parse succeeds under any culture the
                 // tool runs in.
-                if (objDistListItem.DeferredDeliveryTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (objDistListItem.DeferredDeliveryTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     oRDODistList.DeferredDeliveryTime = objDistListItem.DeferredDeliveryTime;
                 if (objDistListItem.DeleteAfterSubmit)
                     oRDODistList.DeleteAfterSubmit = objDistListItem.DeleteAfterSubmit;
@@ -121,9 +121,9 @@ namespace PSTWriter
                     oRDODistList.DLName = objDistListItem.DLName;
                 if (objDistListItem.DownloadPictures)
                     oRDODistList.DownloadPictures = objDistListItem.DownloadPictures;
-                if (objDistListItem.ExpiryTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (objDistListItem.ExpiryTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     oRDODistList.ExpiryTime = objDistListItem.ExpiryTime;
-                if (objDistListItem.FlagDueBy != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (objDistListItem.FlagDueBy != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     oRDODistList.FlagDueBy = objDistListItem.FlagDueBy;
                 if (objDistListItem.FlagIcon > 0 && objDistListItem.FlagIcon <= 6)
                     oRDODistList.FlagIcon = objDistListItem.FlagIcon;
@@ -165,7 +165,7 @@ namespace PSTWriter
                     oRDODistList.ReceivedOnBehalfOfEntryID = objDistListItem.ReceivedOnBehalfOfEntryID;
                 if (!String.IsNullOrEmpty(objDistListItem.ReceivedOnBehalfOfName))
                     oRDODistList.ReceivedOnBehalfOfName = objDistListItem.ReceivedOnBehalfOfName;
-                if (objDistListItem.ReceivedTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (objDistListItem.ReceivedTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     oRDODistList.ReceivedTime = objDistListItem.ReceivedTime;
                 if (objDistListItem.RecipientReassignmentProhibited)
                     oRDODistList.RecipientReassignmentProhibited = objDistListItem.RecipientReassignmentProhibited;
@@ -181,7 +181,7 @@ namespace PSTWriter
                     oRDODistList.ReminderSet = false;
                 if (!String.IsNullOrEmpty(objDistListItem.ReminderSoundFile))
                     oRDODistList.ReminderSoundFile = objDistListItem.ReminderSoundFile;
-                if (objDistListItem.ReminderTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (objDistListItem.ReminderTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     oRDODistList.ReminderTime = objDistListItem.ReminderTime;
                 // Body, HTMLBody and RTFBody are written in that order when present, and the store
                 // may regenerate one body from another, so a later setter can replace what an
@@ -201,7 +201,7 @@ namespace PSTWriter
                 // Sent is always set, so the item is stored as a sent item rather than a draft,
                 // whatever the source says.
                 oRDODistList.Sent = true;
-                if (objDistListItem.SentOn != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (objDistListItem.SentOn != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     oRDODistList.SentOn = objDistListItem.SentOn;
                 if (!String.IsNullOrEmpty(objDistListItem.SentOnBehalfOfEmailAddress))
                     oRDODistList.SentOnBehalfOfEmailAddress = objDistListItem.SentOnBehalfOfEmailAddress;

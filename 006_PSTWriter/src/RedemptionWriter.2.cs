@@ -88,7 +88,7 @@ namespace PSTWriter
                     if(l_objAppointmentItem.FlagDueBy != DateTime.MinValue && l_objAppointmentItem.FlagDueBy != DateTime.MaxValue) 
                         l_AppointmentItem.FlagDueBy = l_objAppointmentItem.FlagDueBy;
                     l_AppointmentItem.FlagIcon = l_objAppointmentItem.FlagIcon;
-                    l_objAppointmentItem.FlagRequest = l_objAppointmentItem.FlagRequest;
+                    l_AppointmentItem.FlagRequest = l_objAppointmentItem.FlagRequest;
                     l_AppointmentItem.FlagStatus = l_objAppointmentItem.FlagStatus;
                     l_AppointmentItem.GlobalAppointmentID = l_objAppointmentItem.GlobalAppointmentID;
                     l_AppointmentItem.HidePaperClip = l_objAppointmentItem.HidePaperClip;
@@ -135,7 +135,7 @@ namespace PSTWriter
                         l_AppointmentItem.ReminderSet = l_objAppointmentItem.ReminderSet;
                         l_AppointmentItem.ReminderSoundFile = l_objAppointmentItem.ReminderSoundFile;
                         if (l_objAppointmentItem.ReminderTime != DateTime.MinValue && l_objAppointmentItem.ReminderTime != DateTime.MaxValue)
-                            l_AppointmentItem.ReminderMinutesBeforeStart = l_objAppointmentItem.ReminderMinutesBeforeStart;
+                            l_AppointmentItem.ReminderTime = l_objAppointmentItem.ReminderTime;
                     }
                     if (l_objAppointmentItem.ReplyTime != DateTime.MinValue && l_objAppointmentItem.ReplyTime != DateTime.MaxValue)
                         l_AppointmentItem.ReplyTime = l_objAppointmentItem.ReplyTime;
@@ -321,7 +321,7 @@ namespace PSTWriter
                          */
                         if (l_objAppointmentItem.RecurrenceObject.RecurrencePattern == RecType.Daily)
                         {
-                            // Daily-rule failures are swallowed here, and the item is still saved
+                            // Daily-rule failures are logged here, and the item is still saved
                             // below with whatever was set.
                             try
                             {
@@ -382,6 +382,7 @@ namespace PSTWriter
                             }
                             catch (Exception err)
                             {
+                                m_objLogFile.LogError(CLASS_NAME, METHOD_NAME, err);
                             }
 
                             l_AppointmentItem.Save();
@@ -616,6 +617,10 @@ namespace PSTWriter
                                     }
                                 }
                             }
+                            // With the monthly data missing, the item is still saved without a
+                            // monthly pattern.
+                            else
+                                l_AppointmentItem.Save();
                         }
 
 
@@ -762,9 +767,11 @@ namespace PSTWriter
                                 }
 
                                 // Saved once the yearly fields are set. If the yearly data is
-                                // missing, nothing is saved for this item.
+                                // missing, the item is saved without a yearly pattern.
                                 l_AppointmentItem.Save();
                             }
+                            else
+                                l_AppointmentItem.Save();
                         }
                         #endregion
                 #endregion

@@ -107,7 +107,7 @@ namespace PSTWriter
                     outlookContact.HomeAddressCity = pContact.HomeAddressCity;
                     outlookContact.HomeAddressCountry = pContact.HomeAddressCountry;
                     outlookContact.HomeAddressPostalCode = pContact.HomeAddressPostalCode;
-                    outlookContact.HomeAddressPostOfficeBox = pContact.HomeAddressPostalCode;
+                    outlookContact.HomeAddressPostOfficeBox = pContact.HomeAddressPostOfficeBox;
                     outlookContact.HomeAddressState = pContact.HomeAddressState;
                     outlookContact.HomeAddressStreet = pContact.HomeAddressStreet;
                     outlookContact.HomeFaxNumber = pContact.HomeFaxNumber;
@@ -119,9 +119,9 @@ namespace PSTWriter
                     if (!String.IsNullOrEmpty(pContact.RTFBody) && null == pContact.Body)
                         outlookContact.RTFBody = pContact.RTFBody;
                     outlookContact.IMAddress = pContact.IMAddress;
-                    // Only Importance values of 0 or 1 are copied; anything higher leaves the new
-                    // item's default in place.
-                    if (pContact.Importance <= 1)
+                    // Only Importance values of 0 to 2 (low, normal, high) are copied; anything higher
+                    // leaves the new item's default in place.
+                    if (pContact.Importance <= 2)
                         outlookContact.Importance = pContact.Importance;
                     outlookContact.Initials = pContact.Initials;
                     outlookContact.InternetCodepage = pContact.InternetCodepage;
@@ -175,11 +175,11 @@ namespace PSTWriter
                         outlookContact.ReceivedTime = pContact.ReceivedTime;
                     outlookContact.RecipientReassignmentProhibited = pContact.RecipientReassignmentProhibited;
 
-                    // Reminder fields, and ReferredBy with them, are copied only when the source
-                    // has a reminder set; otherwise the new item keeps its defaults.
+                    outlookContact.ReferredBy = pContact.ReferredBy;
+                    // Reminder fields are copied only when the source has a reminder set;
+                    // otherwise the new item keeps its defaults.
                     if (pContact.ReminderSet)
                     {
-                        outlookContact.ReferredBy = pContact.ReferredBy;
                         outlookContact.ReminderOverrideDefault = pContact.ReminderOverrideDefault;
                         outlookContact.ReminderPlaySound = pContact.ReminderPlaySound;
                         outlookContact.ReminderSet = pContact.ReminderSet;

@@ -92,7 +92,7 @@ namespace PSTWriter
                     if ((taskItem.FlagDueBy != DateTime.MinValue) && (taskItem.FlagDueBy != DateTime.MaxValue))
                         outlTask.FlagDueBy = taskItem.FlagDueBy;
                     outlTask.FlagIcon = taskItem.FlagIcon;
-                    taskItem.FlagRequest = taskItem.FlagRequest;
+                    outlTask.FlagRequest = taskItem.FlagRequest;
                     outlTask.FlagStatus = taskItem.FlagStatus;                    
                     outlTask.HidePaperClip = taskItem.HidePaperClip;
                     // Skipped whenever a plain body was written above.
@@ -388,7 +388,7 @@ namespace PSTWriter
                     if (noteItem.FlagDueBy != DateTime.MinValue && noteItem.FlagDueBy != DateTime.MaxValue)
                         outlMessageNote.FlagDueBy = noteItem.FlagDueBy;
                     outlMessageNote.FlagIcon = noteItem.FlagIcon;
-                    noteItem.FlagRequest = noteItem.FlagRequest;
+                    outlMessageNote.FlagRequest = noteItem.FlagRequest;
                     outlMessageNote.FlagStatus = noteItem.FlagStatus;
                     outlMessageNote.Height = noteItem.Height;
                     outlMessageNote.HidePaperClip = noteItem.HidePaperClip;
@@ -457,8 +457,8 @@ namespace PSTWriter
                                 Directory.CreateDirectory(attachmentFile);
                             }
                             // The file name is used as stored, with only its directory part
-                            // removed.
-                            attachmentFile = attachmentFile + Path.DirectorySeparatorChar + Path.GetFileName(attach.FileName);
+                            // removed, or "Untitled" for a nameless one.
+                            attachmentFile = attachmentFile + Path.DirectorySeparatorChar + (String.IsNullOrEmpty(attach.FileName) ? "Untitled" : Path.GetFileName(attach.FileName));
                             Byte[] attachItemData = attach.AsArray;
                             File.WriteAllBytes(attachmentFile, attachItemData);
                             outlMessageNote.Attachments.Add(attachmentFile, (int)rdoAttachmentType.olByValue, i, attach.FileName);

@@ -219,9 +219,9 @@ namespace PSTWriter
                             {
                                 Directory.CreateDirectory(x);
                             }
-                            // Only the file on disk gets the cleaned name; the display name passed
-                            // to Add below is the original.
-                            x = x + Path.DirectorySeparatorChar + removeInvalidChar(attach.FileName);
+                            // Only the file on disk gets the cleaned name, or "Untitled" for a
+                            // nameless one; the display name passed to Add below is the original.
+                            x = x + Path.DirectorySeparatorChar + (removeInvalidChar(attach.FileName) ?? "Untitled");
 
                             byte[] attachbuffer = attach.AsArray;
                             File.WriteAllBytes(x, attachbuffer);
@@ -354,7 +354,7 @@ namespace PSTWriter
             {
                 if (!string.IsNullOrEmpty(p_Folder.m_folderPath))
                 {
-                    names = p_Folder.m_folderPath.Split(new[] { '\\' });
+                    names = p_Folder.m_folderPath.Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
                     oTempFolder = m_RDOFolderDest;
                 }
                 // With a null or empty m_folderPath, names stays null. The loop then throws, the
@@ -672,15 +672,12 @@ namespace PSTWriter
                     {
 
                         index = index + strTemp.Length;
-                        // Delimiters are tried by priority, not by nearness, so a closing quote
-                        // anywhere later wins over a closer ';' or space. For content="text/html;
-                        // charset=utf-8", index lands on 'u' and the quote sits 5 characters past
-                        // it, so the result is "utf-8".
-                        indexEnd = p_strHtmlBody.IndexOf("\"", index + 1);
-                        if (indexEnd == -1)
-                            indexEnd = p_strHtmlBody.IndexOf(";", index + 1);
-                        if (indexEnd == -1)
-                            indexEnd = p_strHtmlBody.IndexOf(" ", index + 1);
+                        // A quote right after "charset=" is skipped, and the name ends at the
+                        // nearest quote, ';', space or '>'. For content="text/html;
+                        // charset=utf-8" and for charset="utf-8" the result is "utf-8".
+                        if (index < p_strHtmlBody.Length && p_strHtmlBody[index] == '"')
+                            index++;
+                        indexEnd = p_strHtmlBody.IndexOfAny(new char[] { '"', ';', ' ', '>' }, index);
 
                         // A length of zero or less leaves strCharset empty.
                         if (indexEnd != -1 && indexEnd > index)

@@ -198,15 +198,15 @@ namespace PSTWriter
 
                 try
                 {
-                    // When the HTML carries a charset and no internet codepage is set, the raw
-                    // HTML bytes are re-encoded from that charset into UTF-8 before being
-                    // assigned. With a codepage set, the raw bytes are written straight to the
-                    // property instead, so the store decodes them with that codepage. Only when
-                    // neither applies is the HTMLBody string copied as it stands. The whole step
+                    // When the HTML carries a charset, no internet codepage is set and there are
+                    // raw HTML bytes, those bytes are re-encoded from that charset into UTF-8
+                    // before being assigned. With a codepage set, the raw bytes are written straight
+                    // to the property instead, so the store decodes them with that codepage. When
+                    // neither applies, the HTMLBody string is copied as it stands. The whole step
                     // sits in its own try so a bad charset name or a conversion failure is logged
                     // and the rest of the mail is still copied.
                     string str2 = getCharSet(p_EmailItemObj.HTMLBody);
-                    if ("" != str2 && 0 == p_EmailItemObj.InternetCodepage)
+                    if ("" != str2 && 0 == p_EmailItemObj.InternetCodepage && null != p_EmailItemObj.ByteArrHtmlBody && 0 < p_EmailItemObj.ByteArrHtmlBody.Length)
                     {
                         p_RDOMailObj.HTMLBody = Encoding.UTF8.GetString(Encoding.Convert(Encoding.GetEncoding(str2), Encoding.UTF8, p_EmailItemObj.ByteArrHtmlBody));
                     }
@@ -251,7 +251,7 @@ namespace PSTWriter
                     p_RDOMailObj.ReceivedOnBehalfOfName = p_EmailItemObj.ReceivedOnBehalfOfName;
                 // The sentinel date stands for "no date" in the source model. When it is present,
                 // the target keeps its own received time rather than taking the sentinel.
-                if (DateTime.Parse("1/1/4500 12:00:00 AM") != p_EmailItemObj.ReceivedDateTime)
+                if (DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture) != p_EmailItemObj.ReceivedDateTime)
                     p_RDOMailObj.ReceivedTime = p_EmailItemObj.ReceivedDateTime;
                 if (p_EmailItemObj.RecipientReassignmentProhibited)
                     p_RDOMailObj.RecipientReassignmentProhibited = p_EmailItemObj.RecipientReassignmentProhibited;
@@ -268,7 +268,7 @@ namespace PSTWriter
                 if (false == string.IsNullOrEmpty(p_EmailItemObj.ReminderSoundFile))
                     p_RDOMailObj.ReminderSoundFile = p_EmailItemObj.ReminderSoundFile;
                 // The same sentinel date means that no reminder time is set.
-                if (DateTime.Parse("1/1/4500 12:00:00 AM") != p_EmailItemObj.ReminderTime)
+                if (DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture) != p_EmailItemObj.ReminderTime)
                     p_RDOMailObj.ReminderTime = p_EmailItemObj.ReminderTime;
                 if (false == string.IsNullOrEmpty(p_EmailItemObj.RTFBody))
                     p_RDOMailObj.RTFBody = p_EmailItemObj.RTFBody;
@@ -288,7 +288,7 @@ namespace PSTWriter
                 if (false == p_bIsDraft)
                     p_RDOMailObj.Sent = true;
                 // The same sentinel date means that no sent time is known.
-                if (DateTime.Parse("1/1/4500 12:00:00 AM") != p_EmailItemObj.SentOn)
+                if (DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture) != p_EmailItemObj.SentOn)
                     p_RDOMailObj.SentOn = p_EmailItemObj.SentOn;
                 if (false == string.IsNullOrEmpty(p_EmailItemObj.SentOnBehalfOfEmailAddress))
                     p_RDOMailObj.SentOnBehalfOfEmailAddress = p_EmailItemObj.SentOnBehalfOfEmailAddress;

@@ -46,9 +46,9 @@ namespace PSTWriter
                 if (p_ContactItemObj.AlternateRecipientAllowed)
                     rdoContObj.AlternateRecipientAllowed = p_ContactItemObj.AlternateRecipientAllowed;
                 // The date 1/1/4500 marks "no date" in the source model; only other dates are
-                // copied. DateTime.Parse reads this string with the current culture, so the
-                // comparison assumes a culture where it parses as January 1st.
-                if (p_ContactItemObj.Anniversary != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                // copied. The string is read with the invariant culture, under any culture the
+                // tool runs in.
+                if (p_ContactItemObj.Anniversary != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoContObj.Anniversary = p_ContactItemObj.Anniversary;
                 if (!String.IsNullOrEmpty(p_ContactItemObj.AssistantName))
                     rdoContObj.AssistantName = p_ContactItemObj.AssistantName;
@@ -271,7 +271,7 @@ namespace PSTWriter
                     rdoContObj.BCC = p_ContactItemObj.BCC;
                 if (!String.IsNullOrEmpty(p_ContactItemObj.BillingInformation))
                     rdoContObj.BillingInformation = p_ContactItemObj.BillingInformation;
-                if (p_ContactItemObj.Birthday != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (p_ContactItemObj.Birthday != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoContObj.Birthday = p_ContactItemObj.Birthday;
                 if (!String.IsNullOrEmpty(p_ContactItemObj.Body))
                     rdoContObj.Body = p_ContactItemObj.Body;
@@ -348,7 +348,7 @@ namespace PSTWriter
                         rdoContObj.Fields["http://schemas.microsoft.com/mapi/id/{00062004-0000-0000-C000-000000000046}/80071003"] = arrIntVal;
                     }
                 }
-                if (p_ContactItemObj.DeferredDeliveryTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (p_ContactItemObj.DeferredDeliveryTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoContObj.DeferredDeliveryTime = p_ContactItemObj.DeferredDeliveryTime;
                 if (p_ContactItemObj.DeleteAfterSubmit)
                     rdoContObj.DeleteAfterSubmit = p_ContactItemObj.DeleteAfterSubmit;
@@ -380,13 +380,13 @@ namespace PSTWriter
                     rdoContObj.Email3DisplayName = p_ContactItemObj.Email3DisplayName;
                 if (!String.IsNullOrEmpty(p_ContactItemObj.Email3EntryID))
                     rdoContObj.Email3EntryID = p_ContactItemObj.Email3EntryID;
-                if (p_ContactItemObj.ExpiryTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (p_ContactItemObj.ExpiryTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoContObj.ExpiryTime = p_ContactItemObj.ExpiryTime;
                 if (!String.IsNullOrEmpty(p_ContactItemObj.FileAs))
                     rdoContObj.FileAs = p_ContactItemObj.FileAs;
                 if (!String.IsNullOrEmpty(p_ContactItemObj.FirstName))
                     rdoContObj.FirstName = p_ContactItemObj.FirstName;
-                if (p_ContactItemObj.FlagDueBy != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (p_ContactItemObj.FlagDueBy != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoContObj.FlagDueBy = p_ContactItemObj.FlagDueBy;
                 // FlagIcon is copied only in the range 1 to 6.
                 if (p_ContactItemObj.FlagIcon > 0 && p_ContactItemObj.FlagIcon <= 6)
@@ -529,7 +529,7 @@ namespace PSTWriter
                     rdoContObj.ReceivedByName = p_ContactItemObj.ReceivedByName;
                 if (!String.IsNullOrEmpty(p_ContactItemObj.ReceivedOnBehalfOfName))
                     rdoContObj.ReceivedOnBehalfOfName = p_ContactItemObj.ReceivedOnBehalfOfName;
-                if (p_ContactItemObj.ReceivedTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (p_ContactItemObj.ReceivedTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoContObj.ReceivedTime = p_ContactItemObj.ReceivedTime;
                 if (p_ContactItemObj.RecipientReassignmentProhibited)
                     rdoContObj.RecipientReassignmentProhibited = p_ContactItemObj.RecipientReassignmentProhibited;
@@ -547,7 +547,7 @@ namespace PSTWriter
                     rdoContObj.ReminderSet = false;
                 if (!String.IsNullOrEmpty(p_ContactItemObj.ReminderSoundFile))
                     rdoContObj.ReminderSoundFile = p_ContactItemObj.ReminderSoundFile;
-                if (p_ContactItemObj.ReminderTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (p_ContactItemObj.ReminderTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoContObj.ReminderTime = p_ContactItemObj.ReminderTime;
                 if (!String.IsNullOrEmpty(p_ContactItemObj.RTFBody))
                     rdoContObj.RTFBody = p_ContactItemObj.RTFBody;
@@ -566,7 +566,7 @@ namespace PSTWriter
                 // values outside that range are skipped.
                 if ( p_ContactItemObj.Sensitivity >= 0 && p_ContactItemObj.Sensitivity < 4)
                     rdoContObj.Sensitivity = p_ContactItemObj.Sensitivity;
-                if (p_ContactItemObj.SentOn != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (p_ContactItemObj.SentOn != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoContObj.SentOn = p_ContactItemObj.SentOn;
                 if (!String.IsNullOrEmpty(p_ContactItemObj.SentOnBehalfOfEmailAddress))
                     rdoContObj.SentOnBehalfOfEmailAddress = p_ContactItemObj.SentOnBehalfOfEmailAddress;

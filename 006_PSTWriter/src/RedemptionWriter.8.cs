@@ -168,17 +168,17 @@ namespace PSTWriter
                 // 1/1/4500 is the "no date" sentinel used for every date field below. Day and
                 // month are both 1, so the string parses the same under day-first and month-first
                 // cultures.
-                if ((DateTime.Parse("1/1/4500 12:00:00 AM")) != apptItem.DeferredDeliveryTime)
+                if ((DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture)) != apptItem.DeferredDeliveryTime)
                     rdoAppObj.DeferredDeliveryTime = apptItem.DeferredDeliveryTime;
                 if (apptItem.DeleteAfterSubmit)
                     rdoAppObj.DeleteAfterSubmit = apptItem.DeleteAfterSubmit;
                 if (apptItem.DownloadPictures)
                     rdoAppObj.DownloadPictures = apptItem.DownloadPictures;
 
-                if ((DateTime.Parse("1/1/4500 12:00:00 AM")) != apptItem.ExpiryTime)
+                if ((DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture)) != apptItem.ExpiryTime)
                     rdoAppObj.ExpiryTime = apptItem.ExpiryTime;
 
-                if ((DateTime.Parse("1/1/4500 12:00:00 AM")) != apptItem.FlagDueBy)
+                if ((DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture)) != apptItem.FlagDueBy)
                     rdoAppObj.FlagDueBy = apptItem.FlagDueBy;
                 // Only flag icon values 1 to 6 are copied.
                 if (apptItem.FlagIcon > 0 && apptItem.FlagIcon <= 6)
@@ -236,7 +236,7 @@ namespace PSTWriter
                     rdoAppObj.ReceivedByName = apptItem.ReceivedByName;
                 if (!string.IsNullOrEmpty(apptItem.ReceivedOnBehalfOfName))
                     rdoAppObj.ReceivedOnBehalfOfName = apptItem.ReceivedOnBehalfOfName;
-                if ((DateTime.Parse("1/1/4500 12:00:00 AM")) != apptItem.ReceivedTime)
+                if ((DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture)) != apptItem.ReceivedTime)
                     rdoAppObj.ReceivedTime = apptItem.ReceivedTime;
                 if (apptItem.RecipientReassignmentProhibited)
                     rdoAppObj.RecipientReassignmentProhibited = apptItem.RecipientReassignmentProhibited;
@@ -271,7 +271,7 @@ namespace PSTWriter
                                 rdoAppObj.Recipients[iNCount + 1].set_Fields(@"http://schemas.microsoft.com/mapi/proptag/0x5FFD0003", nFlags);
 
                                 rdoAppObj.Recipients[iNCount + 1].set_Fields(@"http://schemas.microsoft.com/mapi/proptag/0x3003001E", objRecp.EmailID);
-                                rdoAppObj.Recipients[iNCount + 1].set_Fields(@"http://schemas.microsoft.com/mapi/proptag/0x3002000A", objRecp.Type);
+                                rdoAppObj.Recipients[iNCount + 1].set_Fields(@"http://schemas.microsoft.com/mapi/proptag/0x3002001E", objRecp.Type);
                                 rdoAppObj.Recipients[iNCount + 1].set_Fields(@"http://schemas.microsoft.com/mapi/proptag/0x5FF70102", objRecp.EntryID);
                             }
                             else
@@ -280,7 +280,9 @@ namespace PSTWriter
                                 // The role comes from substring matches against the attendee
                                 // strings, checked in this order: required = 1, optional = 2,
                                 // resource = 3. A short name contained in a longer one also
-                                // matches, e.g. "Ann" inside "Anne".
+                                // matches, e.g. "Ann" inside "Anne". A recipient in no list is
+                                // written as -1.
+                                nAttendees = -1;
                                 if (null != apptItem.RequiredAttendees && apptItem.RequiredAttendees.IndexOf(objRecp.Name) != -1)
                                     nAttendees = 1;
                                 else if (null != apptItem.OptionalAttendees && apptItem.OptionalAttendees.IndexOf(objRecp.Name) != -1)
@@ -296,7 +298,7 @@ namespace PSTWriter
                                     rdoAppObj.Recipients[iNCount + 1].set_Fields(@"http://schemas.microsoft.com/mapi/proptag/0x3003001E", objRecp.EmailID);
 
                                 if (null != objRecp.Type)
-                                    rdoAppObj.Recipients[iNCount + 1].set_Fields(@"http://schemas.microsoft.com/mapi/proptag/0x3002000A", objRecp.Type);
+                                    rdoAppObj.Recipients[iNCount + 1].set_Fields(@"http://schemas.microsoft.com/mapi/proptag/0x3002001E", objRecp.Type);
 
                                 if (null != objRecp.EntryID)
                                     rdoAppObj.Recipients[iNCount + 1].set_Fields(@"http://schemas.microsoft.com/mapi/proptag/0x5FF70102", objRecp.EntryID);
@@ -307,8 +309,9 @@ namespace PSTWriter
                         rdoAppObj.Recipients.ResolveAll(false);
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    m_objLogFile.LogError(CLASS_NAME, "AppointmentItemToRDOAppt", ex);
                 }
 
                 if (apptItem.ReminderMinutesBeforeStart > 0)
@@ -325,9 +328,9 @@ namespace PSTWriter
                     rdoAppObj.ReminderSet = false;
                 if (!string.IsNullOrEmpty(apptItem.ReminderSoundFile))
                     rdoAppObj.ReminderSoundFile = apptItem.ReminderSoundFile;
-                if ((DateTime.Parse("1/1/4500 12:00:00 AM")) != apptItem.ReminderTime)
+                if ((DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture)) != apptItem.ReminderTime)
                     rdoAppObj.ReminderTime = apptItem.ReminderTime;
-                if ((DateTime.Parse("1/1/4500 12:00:00 AM")) != apptItem.ReplyTime)
+                if ((DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture)) != apptItem.ReplyTime)
                     rdoAppObj.ReplyTime = apptItem.ReplyTime;
                 if (apptItem.ResponseRequested)
                     rdoAppObj.ResponseRequested = apptItem.ResponseRequested;
@@ -347,7 +350,7 @@ namespace PSTWriter
                 // Sensitivity is copied only within 0 to 3.
                 if (apptItem.Sensitivity >= 0 && apptItem.Sensitivity < 4)
                     rdoAppObj.Sensitivity = apptItem.Sensitivity;
-                if ((DateTime.Parse("1/1/4500 12:00:00 AM")) != apptItem.SentOn)
+                if ((DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture)) != apptItem.SentOn)
                     rdoAppObj.SentOn = apptItem.SentOn;
                 if (!string.IsNullOrEmpty(apptItem.SentOnBehalfOfEmailAddress))
                     rdoAppObj.SentOnBehalfOfEmailAddress = apptItem.SentOnBehalfOfEmailAddress;
@@ -362,9 +365,9 @@ namespace PSTWriter
                 // are applied after it.
                 if (apptItem.Duration > 0)
                     rdoAppObj.Duration = apptItem.Duration;
-                if ((DateTime.Parse("1/1/4500 12:00:00 AM")) != apptItem.Start)
+                if ((DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture)) != apptItem.Start)
                     rdoAppObj.Start = apptItem.Start;
-                if ((DateTime.Parse("1/1/4500 12:00:00 AM")) != apptItem.End)
+                if ((DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture)) != apptItem.End)
                     rdoAppObj.End = apptItem.End;
                 if (!string.IsNullOrEmpty(apptItem.Subject))
                     rdoAppObj.Subject = apptItem.Subject;
@@ -440,8 +443,9 @@ namespace PSTWriter
                 }
                 try
                 {
+                    // 0x825A is the "not allow propose" flag, so it takes the opposite value.
                     if (apptItem.AllowNewTimeProposal)
-                        rdoAppObj.set_Fields(@"http://schemas.microsoft.com/mapi/id/{00062002-0000-0000-C000-000000000046}/825A000B", apptItem.AllowNewTimeProposal);
+                        rdoAppObj.set_Fields(@"http://schemas.microsoft.com/mapi/id/{00062002-0000-0000-C000-000000000046}/825A000B", !apptItem.AllowNewTimeProposal);
 
                 }
                 catch (Exception ex)
@@ -493,7 +497,7 @@ namespace PSTWriter
                 {
                     // ClipStart and ClipEnd use the same 4500 sentinel as the standard date
                     // fields.
-                    if ((DateTime.Parse("1/1/4500 12:00:00 AM")) != apptItem.ClipStart)
+                    if ((DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture)) != apptItem.ClipStart)
                         rdoAppObj.set_Fields(@"http://schemas.microsoft.com/mapi/id/{00062002-0000-0000-C000-000000000046}/82350040", apptItem.ClipStart);
 
                 }
@@ -502,7 +506,7 @@ namespace PSTWriter
                 }
                 try
                 {
-                    if ((DateTime.Parse("1/1/4500 12:00:00 AM")) != apptItem.ClipEnd)
+                    if ((DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture)) != apptItem.ClipEnd)
                         rdoAppObj.set_Fields(@"http://schemas.microsoft.com/mapi/id/{00062002-0000-0000-C000-000000000046}/82360040", apptItem.ClipEnd);
 
                 }
@@ -522,7 +526,7 @@ namespace PSTWriter
                     // CommonStart, CommonEnd, TaskMode and Contacts are in the same property set
                     // as the one written after the attachment loop, not the appointment set used
                     // above.
-                    if ((DateTime.Parse("1/1/4500 12:00:00 AM")) != apptItem.CommonStart)
+                    if ((DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture)) != apptItem.CommonStart)
                         rdoAppObj.set_Fields(@"http://schemas.microsoft.com/mapi/id/{00062008-0000-0000-C000-000000000046}/85160040", apptItem.CommonStart);
                 }
                 catch (Exception ex)
@@ -530,7 +534,7 @@ namespace PSTWriter
                 }
                 try
                 {
-                    if ((DateTime.Parse("1/1/4500 12:00:00 AM")) != apptItem.CommonEnd)
+                    if ((DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture)) != apptItem.CommonEnd)
                         rdoAppObj.set_Fields(@"http://schemas.microsoft.com/mapi/id/{00062008-0000-0000-C000-000000000046}/85170040", apptItem.CommonEnd);
                 }
                 catch (Exception ex)

@@ -91,16 +91,16 @@ namespace PSTWriter
                     rdoNoteObj.ConversationTopic = noteItem.ConversationTopic;
                 // A date equal to 1/1/4500 12:00:00 AM counts as unset and is not copied. The same
                 // check guards every other date on this note. DateTime.Parse reads that string
-                // with the current culture, so the comparison depends on the culture's date order.
-                if (noteItem.DeferredDeliveryTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                // with the invariant culture, so the comparison does not depend on the culture.
+                if (noteItem.DeferredDeliveryTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoNoteObj.DeferredDeliveryTime = noteItem.DeferredDeliveryTime;
                 if (noteItem.DeleteAfterSubmit)
                     rdoNoteObj.DeleteAfterSubmit = noteItem.DeleteAfterSubmit;
                 if (noteItem.DownloadPictures)
                     rdoNoteObj.DownloadPictures = noteItem.DownloadPictures;
-                if (noteItem.ExpiryTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (noteItem.ExpiryTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoNoteObj.ExpiryTime = noteItem.ExpiryTime;
-                if (noteItem.FlagDueBy != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (noteItem.FlagDueBy != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoNoteObj.FlagDueBy = noteItem.FlagDueBy;
                 // Flag icons are copied only in the range 1 to 6.
                 if (noteItem.FlagIcon > 0 && noteItem.FlagIcon <= 6)
@@ -148,7 +148,7 @@ namespace PSTWriter
                     rdoNoteObj.ReceivedOnBehalfOfEntryID = noteItem.ReceivedOnBehalfOfEntryID;
                 if (!String.IsNullOrEmpty(noteItem.ReceivedOnBehalfOfName))
                     rdoNoteObj.ReceivedOnBehalfOfName = noteItem.ReceivedOnBehalfOfName;
-                if (noteItem.ReceivedTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (noteItem.ReceivedTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoNoteObj.ReceivedTime = noteItem.ReceivedTime;
                 if (noteItem.RecipientReassignmentProhibited)
                     rdoNoteObj.RecipientReassignmentProhibited = noteItem.RecipientReassignmentProhibited;
@@ -164,7 +164,7 @@ namespace PSTWriter
                     rdoNoteObj.ReminderSet = false;
                 if (!String.IsNullOrEmpty(noteItem.ReminderSoundFile))
                     rdoNoteObj.ReminderSoundFile = noteItem.ReminderSoundFile;
-                if (noteItem.ReminderTime != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (noteItem.ReminderTime != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoNoteObj.ReminderTime = noteItem.ReminderTime;
                 if (!String.IsNullOrEmpty(noteItem.RTFBody))
                     rdoNoteObj.RTFBody = noteItem.RTFBody;
@@ -179,7 +179,7 @@ namespace PSTWriter
                 // Sensitivity is copied only in the range 0 to 3.
                 if (noteItem.Sensitivity >= 0 && noteItem.Sensitivity < 4)
                     rdoNoteObj.Sensitivity = noteItem.Sensitivity;
-                if (noteItem.SentOn != DateTime.Parse("1/1/4500 12:00:00 AM"))
+                if (noteItem.SentOn != DateTime.Parse("1/1/4500 12:00:00 AM", System.Globalization.CultureInfo.InvariantCulture))
                     rdoNoteObj.SentOn = noteItem.SentOn;
                 if (!String.IsNullOrEmpty(noteItem.SentOnBehalfOfEmailAddress))
                     rdoNoteObj.SentOnBehalfOfEmailAddress = noteItem.SentOnBehalfOfEmailAddress;

@@ -40,9 +40,10 @@ namespace PSTWriter
             try
             {
                 // CreatePST catches and logs its own errors, so the fields below are set even when
-                // the store could not be opened or created.
-                CreatePST(p_filePath, p_PSTFileMode);
+                // the store could not be opened or created. A new store under a free name puts
+                // that name in m_pstFileName.
                 m_pstFileName = p_filePath;
+                CreatePST(p_filePath, p_PSTFileMode);
                 m_originalPSTFileName = p_filePath;
                 m_PSTMaxFileSize = p_PSTMaxFileSize;
                 // Each writer instance gets its own identifier.
@@ -109,7 +110,7 @@ namespace PSTWriter
                             // The extension is always ".pst", whatever the requested file used.
                             tempFileName = tempFileName + "(" + count++ + ").pst";
                             fileNameExt = Path.GetDirectoryName(p_fileName);
-                            fileNameExt = fileNameExt + Path.DirectorySeparatorChar + tempFileName;
+                            fileNameExt = Path.Combine(fileNameExt, tempFileName);
                         }
 
                         if (m_RDOSessionForDest == null)
@@ -119,6 +120,7 @@ namespace PSTWriter
                         string storeName = fileNameExt.Substring(fileNameExt.LastIndexOf('\\') + 1);
                         if (storeName.EndsWith(".pst")) storeName = storeName.Remove(storeName.IndexOf(".pst"), 4);
                         m_RDOPstStoreDest = m_RDOSessionForDest.LogonPstStore(fileNameExt, 1, storeName, null, null);
+                        m_pstFileName = fileNameExt;
                         // The IPM tree is validated before the root is read, so the standard
                         // folder tree exists in the new store.
                         m_RDOPstStoreDest.ValidateIPMTree();
@@ -207,12 +209,13 @@ namespace PSTWriter
                             readerID = p_objFolder.m_objFolderID.m_objMailboxId.m_strReaderID;
                             infoObj.FolderPath = folderPath;
                             infoObj.ReaderID = readerID;
+                            itemCreated = false;
                             try
                             {
                                 if (messageItem != null)
                                 {
-                                    // itemCreated is passed by reference and shared across the
-                                    // loop. After the loop the method returns the result of the
+                                    // itemCreated is passed by reference and reset for each
+                                    // item. After the loop the method returns the result of the
                                     // last item processed.
                                     Add(ref itemCreated, ref folderPath, messageItem, ref infoObj);
                                 }
@@ -279,6 +282,7 @@ namespace PSTWriter
                             readerID = p_objFolder.m_objFolderID.m_objMailboxId.m_strReaderID;
                             infoObj.FolderPath = folderPath;
                             infoObj.ReaderID = readerID;
+                            itemCreated = false;
                             try
                             {
                                 if (p_objParams[counter].objGenericMsgItem != null)
@@ -310,6 +314,7 @@ namespace PSTWriter
                 }
                 catch (Exception e)
                 {
+                    isSuccess = false;
                     m_objLogFile.LogError(CLASS_NAME, FUNCTION_NAME + " Inner", " Exception :" + e);
                 }
             }

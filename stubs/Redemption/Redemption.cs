@@ -69,7 +69,7 @@ namespace Redemption
             foreach (string l_strName in m_lstNames)
             {
                 object l_objValue = m_dictValues[l_strName];
-                string l_strValue = l_objValue is DateTime ? ((DateTime)l_objValue).ToString("yyyy-MM-dd HH:mm:ss")
+                string l_strValue = l_objValue is DateTime ? ((DateTime)l_objValue).ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)
                     : l_objValue is byte[] ? ((byte[])l_objValue).Length + " bytes" : Convert.ToString(l_objValue);
                 l_lstParts.Add(l_strName + ": " + (l_strValue ?? string.Empty).Replace("\r", "").Replace("\n", "\\n"));
             }
