@@ -16,5 +16,4 @@ namespace TORTEZA.SYSLocalLib { }
 namespace TORTEZA.Writer.Plugin { }
 namespace TORTEZA.Common { }
 namespace TORTEZA.Interfaces { }
-namespace TORTEZA.SysMessagingHelper { }
 namespace TORTEZA.Logger { }

@@ -24,7 +24,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
             // GetType reflects the runtime type, so a derived presenter logs under its own name.
             try
             {
-                CLASS_NAME = Convert.ToString(this.GetType().Name);
+                CLASS_NAME = this.GetType().Name;
             }
             catch (Exception exception)
             {

@@ -1,6 +1,5 @@
 using System;
 using TORTEZA.SysMessagingItems;
-using TORTEZA.SysMessagingHelper;
 
 namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
 {
@@ -26,7 +25,7 @@ namespace GalneVan.Widgets.SysMessagingPreviewList.TabPages.Presenter
             // initializer keeps a fallback if this fails.
             try
             {
-                CLASS_NAME = Convert.ToString(this.GetType().Name);
+                CLASS_NAME = this.GetType().Name;
             }
             catch (Exception exception)
             {
