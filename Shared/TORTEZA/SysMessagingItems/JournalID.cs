@@ -62,11 +62,9 @@ namespace TORTEZA.SysMessagingItems
         /// <returns><newreturn><value><object>Unique ID </object></value></newreturn></returns>
         public string GetUniqueID()
         {
-            string l_strUniqueID = string.Empty;
             // The folder key comes first and the item ID last, joined by an underscore, which is
             // the layout GetJournalIDObject expects when it splits the key again.
-            l_strUniqueID = m_objFolderID.GetUniqueFolderID() + "_" + strJournalID;
-            return l_strUniqueID;
+            return m_objFolderID.GetUniqueFolderID() + "_" + strJournalID;
         }
 
         /// <summary>

@@ -1,6 +1,4 @@
 using System;
-using System.Runtime.Serialization.Formatters.Binary;
-
 
 namespace TORTEZA.SysMessagingItems
 {

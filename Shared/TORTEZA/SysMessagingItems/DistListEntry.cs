@@ -1,5 +1,4 @@
 using System;
-using TORTEZA.Logger;
 
 namespace TORTEZA.SysMessagingItems
 {
@@ -7,7 +6,7 @@ namespace TORTEZA.SysMessagingItems
 	/// Entry of a distribution list
 	/// </summary>
 	[Serializable()]
-	public class DistListEntry : object
+	public class DistListEntry
 	{
 		#region Public Properties
 
