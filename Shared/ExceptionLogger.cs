@@ -49,6 +49,3 @@ namespace Logger
         #endregion
     }
 }
-
-// Named in the usings of the first commit's files; it holds nothing they use.
-namespace TORTEZA.Logger { }

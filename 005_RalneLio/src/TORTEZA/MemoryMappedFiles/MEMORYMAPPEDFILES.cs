@@ -484,7 +484,7 @@ namespace TORTEZA.MemoryMappedFiles
             {
 			    // Offsets above long.MaxValue wrap to negative. Setting Position then throws,
 			    // which is logged, and the position stays where it was.
-			    m_hFileStream.Position=(long)(Int64)p_uiOffset;
+			    m_hFileStream.Position=(long)p_uiOffset;
             }
             catch (Exception Exc )
             {
@@ -506,7 +506,7 @@ namespace TORTEZA.MemoryMappedFiles
                 if( m_hFileStream != null )
                 {
                     if( p_buffer == null )
-                        p_buffer = new byte[(Int64)p_readbytes];
+                        p_buffer = new byte[p_readbytes];
                     
 
                     // Every read seeks to an absolute offset, so it does not depend on earlier

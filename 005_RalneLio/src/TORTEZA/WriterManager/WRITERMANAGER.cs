@@ -110,7 +110,7 @@ namespace TORTEZA.WriterManager
 					// Name is the simple type name with no namespace. The first match in GetTypes
 					// order wins, and an exception from one candidate is logged before the search
 					// moves on.
-					if(a.Name.ToString().Equals(FactoryClassName) && (!a.IsInterface) && (a.IsClass) && CheckBaseType(a) && (a.BaseType!=null) && (a.BaseType.IsAbstract))
+					if(a.Name.Equals(FactoryClassName) && (!a.IsInterface) && (a.IsClass) && CheckBaseType(a) && (a.BaseType!=null) && (a.BaseType.IsAbstract))
 					{					
 						// The factory needs a public parameterless constructor and a public
 						// instance CreateInstance method that takes these arguments.

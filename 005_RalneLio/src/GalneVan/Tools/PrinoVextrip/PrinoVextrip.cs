@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace GalneVan.Tools.PrinoVextrip {
@@ -6,10 +5,6 @@ namespace GalneVan.Tools.PrinoVextrip {
     /// Adds no members; behaves exactly like the base ToolStrip.
     /// </summary>
     public class PrinoVextrip : System.Windows.Forms.ToolStrip {
-        /// <summary>
-        /// NoInlining keeps this constructor as its own call frame.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public PrinoVextrip() {
         }
     }

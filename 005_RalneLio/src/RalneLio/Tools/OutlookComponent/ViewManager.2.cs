@@ -4,25 +4,12 @@ using System.Windows.Forms;
 using System.IO;
 using System.Collections.Generic;
 
-using GalneVan.Tools.OutlookComponent.OutlookStyleUI;
-
-using GalneVan.Tools.Exceptions;
 using GalneVan.Widgets.SysMessagingPreviewList;
 using GalneVan.Widgets.SysMessagingPreviewList.ViewUserControls;
-using GalneVan.Tools.UserAccess;
 
 using TORTEZA.MailExaminerCommon;
-using TORTEZA.PreviewControls.SysMessagingPreviewList;
-using TORTEZA.SysWriterCommon;
-using TORTEZA.Repository.SysMessagingItems;
-using TORTEZA.SYSLocalLib;
-using TORTEZA.Writer.Plugin;
 using TORTEZA.WriterManager;
-using TORTEZA.Common;
 using TORTEZA.Reader.Reader2;
-using TORTEZA.Interfaces;
-using RalneLio.Tools.OutlookComponent;
-using TORTEZA.Logger;
 
 
 namespace RalneLio.Tools.OutlookComponent
@@ -32,7 +19,6 @@ namespace RalneLio.Tools.OutlookComponent
     {
         #region Export Functions
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void ExportAllSelectedItems(TORTEZA.OSTRecoveryTool.Common.ExportInfo p_ExpInfoObj)
         {
             string strReaderId = string.Empty;
@@ -140,7 +126,7 @@ namespace RalneLio.Tools.OutlookComponent
                             if (p_ExpInfoObj != null && p_ExpInfoObj.IsSplitPSTSelected)
                                 createParams.SizeLimit = p_ExpInfoObj.SplitCount;
                             else
-                                createParams.SizeLimit = (long)(19);
+                                createParams.SizeLimit = 19;
                         }
                         else //for EMLs
                         {
@@ -321,7 +307,7 @@ namespace RalneLio.Tools.OutlookComponent
                                         {
 
                                             if (null != f_ContactIDObj)
-                                            ExportItem((TORTEZA.SysMessagingItems.DistributionListID)f_ContactIDObj, objFolder, p_ExpInfoObj);
+                                            ExportItem(f_ContactIDObj, objFolder, p_ExpInfoObj);
                                         }
                                         break;
                                     case TORTEZA.SysMessagingItems.FolderType.Calendar:
@@ -392,7 +378,6 @@ namespace RalneLio.Tools.OutlookComponent
         /// This exports whole selected folders, reader by reader. Unlike the item export, it starts
         /// a new export map and creates the writer as soon as each reader starts.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void ExportFolders(TORTEZA.OSTRecoveryTool.Common.ExportInfo p_ExpInfoObj)
         {
             string strReaderId = string.Empty, strSetKey = String.Empty;
@@ -471,7 +456,7 @@ namespace RalneLio.Tools.OutlookComponent
                             if (p_ExpInfoObj != null && p_ExpInfoObj.IsSplitPSTSelected)
                                 createParams.SizeLimit = p_ExpInfoObj.SplitCount;
                             else
-                                createParams.SizeLimit = (long)(19);
+                                createParams.SizeLimit = 19;
                         }
                         else
                         {
@@ -649,7 +634,6 @@ namespace RalneLio.Tools.OutlookComponent
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void AddFiles(string p_strKey, string p_strVal)
         {
             string strKey = p_strKey; string strVal = p_strVal;
@@ -667,7 +651,6 @@ namespace RalneLio.Tools.OutlookComponent
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static void ExportItem(object p_ObjId, TORTEZA.SysMessagingItems.Folder p_FoldObj , Common.ExportInfo p_ExpInfo)
         {
             try
@@ -710,7 +693,6 @@ namespace RalneLio.Tools.OutlookComponent
         #endregion
 
         #region Common Functions
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void AddFolderIdToSelectedList(TORTEZA.SysMessagingItems.FolderID p_FolderIDObj, bool p_SelectValue)
         {
             try
@@ -754,7 +736,6 @@ namespace RalneLio.Tools.OutlookComponent
             }
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void RemoveFileInfoFrmDtStruct(string p_FilePath)
         {
             try
@@ -795,7 +776,6 @@ namespace RalneLio.Tools.OutlookComponent
 
         #region Stop Export Operation.
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         internal static void StoreCkBoxValue(string p_strView, bool p_checked)
         {
             try

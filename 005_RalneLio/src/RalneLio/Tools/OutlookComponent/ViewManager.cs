@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 
 using TORTEZA.SysMessagingItems;
@@ -21,7 +20,6 @@ namespace RalneLio.Tools.OutlookComponent
         /// Otherwise the item is handed to the writer. Failures are logged and never rethrown, so
         /// one bad item does not stop the export of the rest.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ExportMail(MailID p_MailIDObj, TORTEZA.SysMessagingItems.Folder p_FoldObj, Common.ExportInfo p_ExpInfo)
         {
             try
@@ -42,7 +40,7 @@ namespace RalneLio.Tools.OutlookComponent
                 IReader2 ReaderObj = m_ReaderId_ReaderObj[strReaderId];
 
                 Mail MailObj = ReaderObj.GetMail(EnumParameters, p_MailIDObj);
-                if (null == (System.Object)MailObj)
+                if (null == MailObj)
                 {
                     LogObj.LogError(CLASS_NAME, "ExportMail", "f_MailObj is null");
                     return;
@@ -234,7 +232,6 @@ namespace RalneLio.Tools.OutlookComponent
         /// Exports one calendar item through the writer, named by its subject, or by a fixed
         /// fallback when the subject is null or empty.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ExportCalender(AppointmentID p_AppointmentID, TORTEZA.SysMessagingItems.Folder p_FoldObj, Common.ExportInfo p_ExpInfo)
         {
             try
@@ -251,10 +248,10 @@ namespace RalneLio.Tools.OutlookComponent
 
                 // If the id is null or the reader returns nothing, no name is set and a null item
                 // is still passed to the writer below.
-                if ((null != (System.Object)p_AppointmentID))
+                if (null != p_AppointmentID)
                 {
                     AppointmentItemObj = ReaderObj.GetCalendar(EnumParameters, p_AppointmentID);
-                    if ((null != (System.Object)AppointmentItemObj))
+                    if (null != AppointmentItemObj)
                     {
                         if (m_ExportType == Common.ExportAs.PST)
                             Parameters.DestinationFileNameWithoutExtension = m_DestFileName;
@@ -300,7 +297,6 @@ namespace RalneLio.Tools.OutlookComponent
         /// Exports one contact through the writer, named by its FileAs value, or by a fixed
         /// fallback when that value is empty.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ExportContact(ContactID p_ContactID, TORTEZA.SysMessagingItems.Folder p_FoldObj, Common.ExportInfo p_ExpInfo)
         {
             try
@@ -314,10 +310,10 @@ namespace RalneLio.Tools.OutlookComponent
                 EnumParameters.AttachFilter = new TORTEZA.MailExaminerCommon.AttachFilterOptions();
                 EnumParameters.AttachFilter.ExcludeAll = false;
 
-                if ((null != (System.Object)p_ContactID))
+                if (null != p_ContactID)
                 {
                     ContactItemObj = ReaderObj.GetContact(EnumParameters, p_ContactID);
-                    if ((null != (System.Object)ContactItemObj))
+                    if (null != ContactItemObj)
                     {
                         if (m_ExportType == Common.ExportAs.PST)
                             Parameters.DestinationFileNameWithoutExtension = m_DestFileName;
@@ -362,7 +358,6 @@ namespace RalneLio.Tools.OutlookComponent
         /// <summary>
         /// Exports one distribution list through the writer, named by its list name.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ExportDistList(DistributionListID p_DistListID, TORTEZA.SysMessagingItems.Folder p_FoldObj, Common.ExportInfo p_ExpInfo)
         {
             try
@@ -376,10 +371,10 @@ namespace RalneLio.Tools.OutlookComponent
                 EnumParameters.AttachFilter = new TORTEZA.MailExaminerCommon.AttachFilterOptions();
                 EnumParameters.AttachFilter.ExcludeAll = false;
 
-                if ((null != (System.Object)p_DistListID))
+                if (null != p_DistListID)
                 {
                     DistListItemObj = ReaderObj.GetDistributionList(EnumParameters, p_DistListID);
-                    if ((null != (System.Object)DistListItemObj))
+                    if (null != DistListItemObj)
                     {
                         if (m_ExportType == Common.ExportAs.PST)
                             Parameters.DestinationFileNameWithoutExtension = m_DestFileName;
@@ -426,7 +421,6 @@ namespace RalneLio.Tools.OutlookComponent
         /// <summary>
         /// Exports one note through the writer, named by its subject.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ExportNote(NoteID p_NoteID, TORTEZA.SysMessagingItems.Folder p_FoldObj, Common.ExportInfo p_ExpInfo)
         {
             try
@@ -440,10 +434,10 @@ namespace RalneLio.Tools.OutlookComponent
                 EnumParameters.AttachFilter = new TORTEZA.MailExaminerCommon.AttachFilterOptions();
                 EnumParameters.AttachFilter.ExcludeAll = false;
 
-                if ((null != (System.Object)p_NoteID))
+                if (null != p_NoteID)
                 {
                     NoteItemObj = ReaderObj.GetNote(EnumParameters, p_NoteID);
-                    if ((null != (System.Object)NoteItemObj))
+                    if (null != NoteItemObj)
                     {
                         if (m_ExportType == Common.ExportAs.PST)
                             Parameters.DestinationFileNameWithoutExtension = m_DestFileName;
@@ -488,7 +482,6 @@ namespace RalneLio.Tools.OutlookComponent
         /// <summary>
         /// Exports one task through the writer, named by its subject.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ExportTask(TaskID p_TaskID, TORTEZA.SysMessagingItems.Folder p_FoldObj, Common.ExportInfo p_ExpInfo)
         {
             try
@@ -502,10 +495,10 @@ namespace RalneLio.Tools.OutlookComponent
                 EnumParameters.AttachFilter = new TORTEZA.MailExaminerCommon.AttachFilterOptions();
                 EnumParameters.AttachFilter.ExcludeAll = false;
 
-                if ((null != (System.Object)p_TaskID))
+                if (null != p_TaskID)
                 {
                     TaskItemObj = ReaderObj.GetTask(EnumParameters, p_TaskID);
-                    if ((null != (System.Object)TaskItemObj))
+                    if (null != TaskItemObj)
                     {
                         if (m_ExportType == Common.ExportAs.PST)
                             Parameters.DestinationFileNameWithoutExtension = m_DestFileName;
@@ -550,7 +543,6 @@ namespace RalneLio.Tools.OutlookComponent
         /// <summary>
         /// Exports one journal entry through the writer, named by its subject.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ExportJournal(JournalID p_JournalID, TORTEZA.SysMessagingItems.Folder p_FoldObj, Common.ExportInfo p_ExpInfo)
         {
             try
@@ -564,10 +556,10 @@ namespace RalneLio.Tools.OutlookComponent
                 EnumParameters.AttachFilter = new TORTEZA.MailExaminerCommon.AttachFilterOptions();
                 EnumParameters.AttachFilter.ExcludeAll = false;
 
-                if ((null != (System.Object)p_JournalID))
+                if (null != p_JournalID)
                 {
                     JournalItemObj = ReaderObj.GetJournal(EnumParameters, p_JournalID);
-                    if ((null != (System.Object)JournalItemObj))
+                    if (null != JournalItemObj)
                     {
                         if (m_ExportType == Common.ExportAs.PST)
                             Parameters.DestinationFileNameWithoutExtension = m_DestFileName;
@@ -613,7 +605,6 @@ namespace RalneLio.Tools.OutlookComponent
         /// Exports a single selected item. It finds the item's folder, registers the folder with
         /// the writer or creates the matching directories, and then dispatches on the folder type.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void ExportSingleItem(Common.ExportInfo p_ExpInfoObj)
         {
             try
@@ -647,7 +638,7 @@ namespace RalneLio.Tools.OutlookComponent
 
                 // When a writer is set, it creates folders itself. Without one, the output goes to
                 // plain files, so the directory tree is built on disk here.
-                if (null != (System.Object)m_IWriterObj)
+                if (null != m_IWriterObj)
                     m_IWriterObj.AddFolder(FolderObj);
                 else
                 {
@@ -663,37 +654,37 @@ namespace RalneLio.Tools.OutlookComponent
                 switch (FolderObj.m_FolderType)
                 {
                     case FolderType.Mail:
-                        MailID MailIdObj = (MailID)((System.Object)ItemIdObj);
+                        MailID MailIdObj = (MailID)ItemIdObj;
                         ExportMail(MailIdObj, FolderObj, p_ExpInfoObj);
                         break;
                     case FolderType.Calendar:
-                        AppointmentID AppointmentIDObj = (AppointmentID)((System.Object)ItemIdObj);
+                        AppointmentID AppointmentIDObj = (AppointmentID)ItemIdObj;
                         ExportCalender(AppointmentIDObj, FolderObj, p_ExpInfoObj);
                         break;
                     case FolderType.Contacts:
                         // Contact folders can hold both contacts and distribution lists, so the id
                         // type decides which exporter runs. Any other id type is ignored.
-                        if ((System.Object)ItemIdObj is ContactID)
+                        if (ItemIdObj is ContactID)
                         {
-                            ContactID ContIdObj = (ContactID)((System.Object)ItemIdObj);
+                            ContactID ContIdObj = (ContactID)ItemIdObj;
                             ExportContact(ContIdObj, FolderObj, p_ExpInfoObj);
                         }
-                        else if ((System.Object)ItemIdObj is DistributionListID)
+                        else if (ItemIdObj is DistributionListID)
                         {
-                            DistributionListID ContIdObj = (DistributionListID)((System.Object)ItemIdObj);
+                            DistributionListID ContIdObj = (DistributionListID)ItemIdObj;
                             ExportDistList(ContIdObj, FolderObj, p_ExpInfoObj);
                         }
                         break;
                     case FolderType.Notes:
-                        NoteID NoteIdObj = (NoteID)((System.Object)ItemIdObj);
+                        NoteID NoteIdObj = (NoteID)ItemIdObj;
                         ExportNote(NoteIdObj, FolderObj, p_ExpInfoObj);
                         break;
                     case FolderType.Tasks:
-                        TaskID TaskIdObj = (TaskID)((System.Object)ItemIdObj);
+                        TaskID TaskIdObj = (TaskID)ItemIdObj;
                         ExportTask(TaskIdObj, FolderObj, p_ExpInfoObj);
                         break;
                     case FolderType.Journal:
-                        JournalID JournalIdObj = (JournalID)((System.Object)ItemIdObj);
+                        JournalID JournalIdObj = (JournalID)ItemIdObj;
                         ExportJournal(JournalIdObj, FolderObj, p_ExpInfoObj);
                         break;
                 }
@@ -708,7 +699,6 @@ namespace RalneLio.Tools.OutlookComponent
         /// Creates each level of p_FolderPath under p_strRootPath in turn. For example, root
         /// "D:\Out" and path "\Inbox\Sub" give "D:\Out\Inbox" and then "D:\Out\Inbox\Sub".
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void CreateDestinationFolders(string p_strRootPath, string p_FolderPath)
         {
             try

@@ -20,7 +20,7 @@ namespace RalneLio.Tools.OutlookComponent.View
         /// Each entry is one string, "selected,exported". Load splits it at the first comma, and
         /// Save writes it unchanged as a CSV line.
         /// </summary>
-        private ArrayList m_hshReportData;
+        private ArrayList m_lstReportData;
         #endregion
 
         #region Properties
@@ -29,11 +29,11 @@ namespace RalneLio.Tools.OutlookComponent.View
         {
             get
             {
-                return m_hshReportData;
+                return m_lstReportData;
             }
             set
             {
-                m_hshReportData = value;
+                m_lstReportData = value;
             }
         }
         #endregion
@@ -45,7 +45,7 @@ namespace RalneLio.Tools.OutlookComponent.View
             InitializeComponent();
             // Starts empty so Load and Save work with zero rows when ReportData is never set. If
             // ReportData is set to null, Count throws and the exception is only logged.
-            m_hshReportData = new ArrayList();
+            m_lstReportData = new ArrayList();
         }
         #endregion
 
