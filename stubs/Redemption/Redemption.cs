@@ -1,5 +1,5 @@
 // STAND-IN for the Redemption COM library (Outlook MAPI), which exists for Windows only.
-// It holds only the members that the PST writer (006_PSTWriter) calls. A store is a plain text
+// It holds only the members that the PST writer (PSTWriter/) calls. A store is a plain text
 // file at the PST's path: its folders live in memory under IPMRootFolder, and each item saved is
 // appended to the file as a block (folder path, message class, the properties set through
 // setters, Fields and set_Fields, recipients, members, recurrence, attachments), so the file grows

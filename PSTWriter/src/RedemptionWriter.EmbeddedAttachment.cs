@@ -8,8 +8,6 @@
 using System;
 using System.Linq;
 using TORTEZA.SysMessagingItems;
-using TORTEZA.SysValueAddedClasses;
-using Backup.SysCommandExec;
 using Redemption;
 using TORTEZA;
 using System.Runtime.InteropServices;
@@ -26,7 +24,6 @@ namespace PSTWriter
         /// The JIT never inlines this method, so it keeps its own frame in the stack traces logged
         /// by the catch below.
         /// </summary>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected  void MapToRDOEmbeddedAttachmentObject(string iCallerType, ref object p_ParentObject, ref Redemption.RDOAttachment p_rdoAttach, TORTEZA.SysMessagingItems.Attachment attach)
         {
             string tempFilePath = null;

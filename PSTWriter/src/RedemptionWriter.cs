@@ -4,13 +4,11 @@ using Logger;
 using TORTEZA.Writer;
 using TORTEZA.Writer.SysWriterCommon;
 using Redemption;
-using TORTEZA.PSTWriter;
 using System.IO;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using Microsoft.Win32.SafeHandles;
 using Microsoft.Win32;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using CreateParams = TORTEZA.Writer.CreateParams;
 
@@ -33,7 +31,6 @@ namespace PSTWriter
         /// <summary>
         /// Parameterized constructor of RedemptionWriter class
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public RedemptionWriter(Mode p_PSTFileMode, string p_filePath, long p_PSTMaxFileSize)
         {
             string FUNCTION_NAME = "AddFolder";
@@ -58,7 +55,6 @@ namespace PSTWriter
         /// <summary>
         /// 	Method to create the PST
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void CreatePST(string p_fileName, Mode p_pstFileMode)
         {
             string FUNCTION_NAME = "createPST";
@@ -143,7 +139,6 @@ namespace PSTWriter
         /// <summary>
         /// This method will handle adding folders to PST
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool AddFolder(TORTEZA.SysMessagingItems.Folder p_objFolder)
         {
             string FUNCTION_NAME = "AddFolder";
@@ -184,7 +179,6 @@ namespace PSTWriter
         /// <summary>
         /// This method will handle adding new items into a folder
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool AddFolderItems(TORTEZA.SysMessagingItems.Folder p_objFolder, TORTEZA.SysMessagingItems.GenericMessageItem[] p_objItems)
         {
             string FUNCTION_NAME = "AddFolderItems";
@@ -255,7 +249,6 @@ namespace PSTWriter
         /// <summary>
         /// This method will handle adding new items into a folder
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool AddFolderItems(TORTEZA.SysMessagingItems.Folder p_objFolder, CreateParams[] p_objParams)
         {
             string FUNCTION_NAME = "AddFolderItems";
@@ -330,7 +323,6 @@ namespace PSTWriter
         /// </summary>
         
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void SplitPSTIfMaxSizeExceeded()
         {
             // Refresh makes the length reflect what has been written so far, not a cached value.
@@ -374,7 +366,6 @@ namespace PSTWriter
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public override bool AddItem(TORTEZA.SysMessagingItems.Folder p_objFolder, CreateParams p_objParams)
         {
             bool itemCreated = false;
@@ -424,7 +415,6 @@ namespace PSTWriter
 
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Add(ref bool f_itemCreated, ref string FolderPath, GenericMessageItem f_messageItem, ref ItemInfo f_InfoObj)
         {
             // Unrecognised class types leave f_itemCreated unchanged and the item type unset.
@@ -500,7 +490,6 @@ namespace PSTWriter
             f_messageItem = null;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool SaveAppointmentToPST(GenericMessageItem p_messageItem, string FolderPath)
         {
             string FUNCTION_NAME = "SaveAppointmentToPST";

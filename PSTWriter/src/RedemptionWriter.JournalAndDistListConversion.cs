@@ -13,7 +13,6 @@ namespace PSTWriter
     public partial class RedemptionWriter : PSTWriter
     {
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Boolean JournalItemToRDOJrnl(JournalItem JrnlItem, ref RDOJournalItem rdoJrnlObj)
         {
             try
@@ -314,7 +313,6 @@ namespace PSTWriter
             return true;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Boolean DistListItemToRDODistLst(DistListItem distListItem, ref RDODistListItem rdoDistLstObj)
         {
             // Unlike the journal method, this null check sits outside the try.

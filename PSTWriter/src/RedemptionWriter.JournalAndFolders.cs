@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 using System.Collections;
 using System.Diagnostics;
 using System.Windows.Forms;
-using System.Runtime.CompilerServices;
 using TORTEZA;
 using TORTEZA.SysMessagingItems;
 using Logger;
@@ -27,7 +26,6 @@ namespace PSTWriter
       This function creates a new journal item and saves it to FolderPath
 		*/
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool SaveJournalItemToPST(GenericMessageItem f_messageItem, string FolderPath)
         {
             var methodName = "createJournalItem";
@@ -266,7 +264,6 @@ namespace PSTWriter
         #endregion
 
         #region CreateRDOFolder
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private Redemption.RDOFolder CreateRDOFolder(String p_strSourceFolderPath)
         {
             String methodName = "AddFolder";
@@ -340,7 +337,6 @@ namespace PSTWriter
         #endregion
 
         #region CreateRDOFolder
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private Redemption.RDOFolder CreateRDOFolder(Folder p_Folder)
         {
             String methodName = "AddFolder";
@@ -486,7 +482,6 @@ namespace PSTWriter
         #endregion
 
         #region CheckIfFolderMatches
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool CheckIfFolderMatches(Redemption.RDOFolder OutlookFolderName, String FolderToCheck)
         {
             string strOutlookFolderName = null;
@@ -519,7 +514,6 @@ namespace PSTWriter
         #endregion
 
         #region CreateFolderIfNotPresent
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private Redemption.RDOFolder CreateFolderIfNotPresent(String p_strSourceFolderPath)
         {
             Redemption.RDOFolder oAppsFolder = null;
@@ -625,7 +619,6 @@ namespace PSTWriter
 
         #region Remove Invalid Character
         // remove invalid character from foldername , if there is , before creating folder in PST
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private string removeInvalidChar(string fileName)
         {
             try
@@ -653,7 +646,6 @@ namespace PSTWriter
       This function gets character set from html text
       \param p_strHtmlBody : html body text
 		*/
-        [MethodImpl(MethodImplOptions.NoInlining)]
         protected string getCharSet(string p_strHtmlBody)
         {
             // The result is an empty string, never null, when the body is null, has no "charset=",

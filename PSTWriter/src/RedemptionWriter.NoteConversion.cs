@@ -1,7 +1,6 @@
 using System;
 using Redemption;
 using TORTEZA.SysMessagingItems;
-using System.Runtime.CompilerServices;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -15,7 +14,6 @@ namespace PSTWriter
         /// </summary>
         /// <param name="noteItem">The note object.</param>
         /// <param name="rdoNoteObj">The rdo NoteItem object.</param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool NoteItemToRDONote(NoteItem noteItem, ref RDONoteItem rdoNoteObj)
         {
             // Returns false only when either argument is null; every other path, including

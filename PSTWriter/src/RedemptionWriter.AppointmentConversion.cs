@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 
 namespace PSTWriter
 {
@@ -13,7 +12,6 @@ namespace PSTWriter
         /// the caller saves. Returns false only when either argument is null. Otherwise it returns
         /// true, even if an exception cut the copy short; such failures are only logged.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool AppointmentItemToRDOAppt(TORTEZA.SysMessagingItems.AppointmentItem apptItem, ref Redemption.RDOAppointmentItem rdoAppObj)
         {
             bool bIsSet = false;

@@ -10,7 +10,6 @@ namespace PSTWriter
 {
     public partial class RedemptionWriter : PSTWriter
     {
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool SaveContactToPST(GenericMessageItem p_messageItem, string FolderPath)
         {
             const string METHOD_NAME = "SaveContactToPST";
@@ -330,7 +329,6 @@ namespace PSTWriter
             return true;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool IsOtherEmbeddedItemsPresent(Mail p_objMail)
         {
             bool retVal = false;
@@ -390,7 +388,6 @@ namespace PSTWriter
             return retVal;
         }
 
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private bool RemoveAllEmbededEMLAttachments(ref RDOMail p_objMail)
         {
             const string METHOD_NAME = "RemoveAllEmbededEMLAttachments";

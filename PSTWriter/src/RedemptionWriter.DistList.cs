@@ -1,7 +1,6 @@
 using System;
 using Logger;
 using TORTEZA.SysMessagingItems;
-using System.Runtime.CompilerServices;
 
 namespace PSTWriter
 {
@@ -12,7 +11,6 @@ namespace PSTWriter
         /// folder creation, item creation or the final save throws, since those errors are only
         /// logged.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool SaveDistListToPST(GenericMessageItem p_DistListItem, string p_strFolderPath)
         {
             if(p_DistListItem == null)

@@ -4,17 +4,14 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.Text;
 using System.Data.SqlClient;
-using System.Runtime.CompilerServices;
 using Redemption;
 using Logger;
-using TORTEZA.SysWriterCommon;
 using TORTEZA.SysMessagingItems;
 
 namespace PSTWriter
 {
     public partial class RedemptionWriter : PSTWriter
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool EmailItemToRDOMail(Mail p_EmailItemObj, ref RDOMail p_RDOMailObj, bool p_bIsDraft)
         {
             // A null source or target returns false before anything is touched.
@@ -64,7 +61,7 @@ namespace PSTWriter
                                     if (null != objAttachment.EmbeddedMessage)
                                     {
                                         string strMessageClass = "torteza.sysmessagingitems.mail";
-                                        object obj =  (object)p_RDOMailObj;
+                                        object obj =  p_RDOMailObj;
                                         MapToRDOEmbeddedAttachmentObject(strMessageClass, ref obj, ref attachment, objAttachment);
                                         continue;
                                     }

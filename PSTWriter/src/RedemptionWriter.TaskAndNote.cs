@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Collections;
 using TORTEZA.SysMessagingItems;
 using Redemption;
@@ -25,7 +24,6 @@ namespace PSTWriter
         /// </summary>
         /// <param name="f_messageItem"></param>
         /// <param name="FolderPath"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool SaveTaskItemToPST(GenericMessageItem f_messageItem, string FolderPath)
         {
             // Returns false only when the folder lookup, the cast, creating the item or Save
@@ -322,7 +320,6 @@ namespace PSTWriter
         /// </summary>
         /// <param name="f_messageItem"></param>
         /// <param name="p_FolderPath"></param>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool SaveNoteItemToPST(GenericMessageItem f_messageItem, string p_FolderPath)
         {
             // Has the same failure rule as the task path. Only the cast, the folder lookup,

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using Redemption;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer.SysWriterCommon;
@@ -12,7 +11,6 @@ namespace PSTWriter
         /// Saves a mail into the folder of the store currently open (the one m_pstFileName
         /// names), creating the folder when it is missing. The mail's attachments go with it.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool saveSysEmailToPST(Mail p_objMail, string p_strEmlPath, string p_strFolderPath, string p_strPstPath, out string p_strDuplicateEmlPath, bool p_bIsDraft)
         {
             string FUNCTION_NAME = "saveSysEmailToPST";
@@ -38,7 +36,6 @@ namespace PSTWriter
         /// <summary>
         /// Goes on in a new store at p_strNewPstPath once the current one is past its size limit.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void splitNewPST(string p_strNewPstPath)
         {
             CreatePST(p_strNewPstPath, Mode.PST);

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.IO;
 using Redemption;
 using System.Runtime.InteropServices;
@@ -27,7 +26,6 @@ namespace PSTWriter
         /// <summary>
         /// Maps the contents from SMTP ContactItem object into MAPI based RDO ContactItem object
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Boolean ContactItemToRDOCont(TORTEZA.SysMessagingItems.ContactItem p_ContactItemObj, ref RDOContactItem rdoContObj)
         {
             // Both objects must exist; a null on either side returns false without touching the
@@ -186,7 +184,7 @@ namespace PSTWriter
                                     // Class-name string the helper receives to identify the parent
                                     // item's type.
                                     String strClassName = "torteza.sysmessagingitems.contactitem";
-                                    object rdoMsgObject = (object)rdoContObj;
+                                    object rdoMsgObject = rdoContObj;
                                     MapToRDOEmbeddedAttachmentObject( strClassName, ref rdoMsgObject, ref rdoAttach, sysAttach);
                                     continue;
                                 }

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using Redemption;
 using TORTEZA.SysMessagingItems;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Logger;
 
@@ -19,7 +18,6 @@ namespace PSTWriter
         /// result is false only when the outer catch is reached. Failures in single fields,
         /// attachments or recurrence steps are logged and still return true.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private bool setProperties(AppointmentItem p_AppointmentItem, RDOFolder p_RdoFolder)
         {
             // Passed to every log call so entries can be traced to this method.
@@ -793,7 +791,6 @@ namespace PSTWriter
             return blRetVal;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private void constructweekdaysstring()
         {
         }

@@ -14,7 +14,6 @@ namespace PSTWriter
         /// <param name="taskItem">Task Item as GenericTaskitem.</param>
         /// <param name="rdoTaskObj">Task Item as RDOTaskObj.</param>
         /// <returns>true</returns>
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool TaskItemToRDOTask(TaskItem taskItem, ref RDOTaskItem rdoTaskObj)
         {
             #region Conversion
