@@ -4,7 +4,7 @@ namespace PSTWriter
 {
     public partial class RedemptionWriter : PSTWriter
     {
-        #region isItemFromAllowedDomainWithEmbeded
+        #region AppointmentItemToRDOAppt
 
 
         /// <summary>

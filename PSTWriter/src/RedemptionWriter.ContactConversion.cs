@@ -635,7 +635,7 @@ namespace PSTWriter
                 try
                 {
                     if (p_ContactItemObj.ReminderMinutesBeforeStart > 0)
-                        rdoContObj.Fields["http://schemas.microsoft.com/mapi/id/{00062008-0000-0000-C000-000000000046}/85010003"] = (int)(p_ContactItemObj.ReminderMinutesBeforeStart);
+                        rdoContObj.Fields["http://schemas.microsoft.com/mapi/id/{00062008-0000-0000-C000-000000000046}/85010003"] = p_ContactItemObj.ReminderMinutesBeforeStart;
                 }
                 catch (Exception exception)
                 {
@@ -643,7 +643,7 @@ namespace PSTWriter
                 try
                 {
                     if (p_ContactItemObj.TaskMode > 0)
-                        rdoContObj.Fields["http://schemas.microsoft.com/mapi/id/{00062008-0000-0000-C000-000000000046}/85180003"] = (int)(p_ContactItemObj.TaskMode);
+                        rdoContObj.Fields["http://schemas.microsoft.com/mapi/id/{00062008-0000-0000-C000-000000000046}/85180003"] = p_ContactItemObj.TaskMode;
                 }
                 catch (Exception exception)
                 {
@@ -771,7 +771,7 @@ namespace PSTWriter
                 try
                 {
                     if (p_ContactItemObj.ContactCharSet > 0)
-                        rdoContObj.Fields["http://schemas.microsoft.com/mapi/id/{00062004-0000-0000-C000-000000000046}/80230003"] = (int)(p_ContactItemObj.ContactCharSet);
+                        rdoContObj.Fields["http://schemas.microsoft.com/mapi/id/{00062004-0000-0000-C000-000000000046}/80230003"] = p_ContactItemObj.ContactCharSet;
                 }
                 catch (Exception exception)
                 {
@@ -781,7 +781,7 @@ namespace PSTWriter
                     // ConfDefServerIndex is written when it is zero or more, so 0 is a valid index
                     // here and only negative values are skipped.
                     if (p_ContactItemObj.ConfDefServerIndex >= 0)
-                        rdoContObj.Fields["http://schemas.microsoft.com/mapi/id/{00062004-0000-0000-C000-000000000046}/80570003"] = (int)(p_ContactItemObj.ConfDefServerIndex);
+                        rdoContObj.Fields["http://schemas.microsoft.com/mapi/id/{00062004-0000-0000-C000-000000000046}/80570003"] = p_ContactItemObj.ConfDefServerIndex;
                 }
                 catch (Exception exception)
                 {

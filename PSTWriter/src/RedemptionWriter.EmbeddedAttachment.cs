@@ -1,5 +1,5 @@
 /*******************************************************************************
-***	MODULE NAME : RedemptionWriter.cs
+***	MODULE NAME : RedemptionWriter.EmbeddedAttachment.cs
 ***	DESCRIPTION : Get TORTEZA.SysMessagingItems class objects to and
 ***					to Email outlook storage.
 *******************************************************************************/
@@ -20,11 +20,7 @@ namespace PSTWriter
     {
                 
         #region Get Embedded Attachment To RDOAttachmentEmb(System namespace) object.
-        /// <summary>
-        /// The JIT never inlines this method, so it keeps its own frame in the stack traces logged
-        /// by the catch below.
-        /// </summary>
-        protected  void MapToRDOEmbeddedAttachmentObject(string iCallerType, ref object p_ParentObject, ref Redemption.RDOAttachment p_rdoAttach, TORTEZA.SysMessagingItems.Attachment attach)
+        protected  void MapToRDOEmbeddedAttachmentObject(string p_strCallerType, ref object p_ParentObject, ref Redemption.RDOAttachment p_rdoAttach, TORTEZA.SysMessagingItems.Attachment attach)
         {
             string tempFilePath = null;
             // A null parent returns at once, and p_rdoAttach keeps the value the caller passed in.
@@ -46,7 +42,7 @@ namespace PSTWriter
             
             //Parent objects.
             Redemption.RDOMail rdoEmailEmbedded = null, rdoEmailParent = null;
-            // Only the parent variable that matches iCallerType is set. The later Attachments.Add
+            // Only the parent variable that matches p_strCallerType is set. The later Attachments.Add
             // calls choose their target by testing which one is non-null.
             Redemption.RDOContactItem rdoContactEmbedded = null, rdoContactParent = null;
             Redemption.RDOAppointmentItem rdoApptEmbedded = null, rdoApptParent = null;
@@ -57,10 +53,10 @@ namespace PSTWriter
             Redemption.RDOFolder rdoParentFolder = null;
             try
             {
-                // iCallerType must be the lowercase full type name of the parent, matching a case
+                // p_strCallerType must be the lowercase full type name of the parent, matching a case
                 // label. Any other value leaves rdoParentFolder null, so the Items.Add below
                 // throws and the error is only logged.
-                switch (iCallerType)
+                switch (p_strCallerType)
                 {
                     case "torteza.sysmessagingitems.mail":
                         rdoEmailParent = (Redemption.RDOMail)p_ParentObject;
@@ -96,7 +92,7 @@ namespace PSTWriter
                 }
                 
                 // This lowercases the runtime type name so it compares against the same labels as
-                // iCallerType. A null EmbeddedMessage throws here and the error is only logged.
+                // p_strCallerType. A null EmbeddedMessage throws here and the error is only logged.
                 switch (attach.EmbeddedMessage.GetType().ToString().ToLower())
                 {
                     case "torteza.sysmessagingitems.mail":

@@ -202,10 +202,10 @@ namespace PSTWriter
                     // neither applies, the HTMLBody string is copied as it stands. The whole step
                     // sits in its own try so a bad charset name or a conversion failure is logged
                     // and the rest of the mail is still copied.
-                    string str2 = getCharSet(p_EmailItemObj.HTMLBody);
-                    if ("" != str2 && 0 == p_EmailItemObj.InternetCodepage && null != p_EmailItemObj.ByteArrHtmlBody && 0 < p_EmailItemObj.ByteArrHtmlBody.Length)
+                    string strCharSet = getCharSet(p_EmailItemObj.HTMLBody);
+                    if ("" != strCharSet && 0 == p_EmailItemObj.InternetCodepage && null != p_EmailItemObj.ByteArrHtmlBody && 0 < p_EmailItemObj.ByteArrHtmlBody.Length)
                     {
-                        p_RDOMailObj.HTMLBody = Encoding.UTF8.GetString(Encoding.Convert(Encoding.GetEncoding(str2), Encoding.UTF8, p_EmailItemObj.ByteArrHtmlBody));
+                        p_RDOMailObj.HTMLBody = Encoding.UTF8.GetString(Encoding.Convert(Encoding.GetEncoding(strCharSet), Encoding.UTF8, p_EmailItemObj.ByteArrHtmlBody));
                     }
                     else if (0 != p_EmailItemObj.InternetCodepage && null != p_EmailItemObj.ByteArrHtmlBody && 0 < p_EmailItemObj.ByteArrHtmlBody.Length)
                     {
