@@ -121,12 +121,12 @@ namespace RalneLio.Tools.OutlookComponent
                             
                             createParams.objMode = TORTEZA.Writer.SysWriterCommon.Mode.PST;
                             createParams.p_strPath = strOutPST;
-                            // When splitting is not selected, a fixed SizeLimit of 19 is passed to
-                            // the writer instead of the user's split count.
+                            // When splitting is not selected, the writer's own largest PST size is
+                            // passed instead of the user's split count.
                             if (p_ExpInfoObj != null && p_ExpInfoObj.IsSplitPSTSelected)
                                 createParams.SizeLimit = p_ExpInfoObj.SplitCount;
                             else
-                                createParams.SizeLimit = 19;
+                                createParams.SizeLimit = (long)TORTEZA.Writer.CommonMessageLiterals.PSTMaxFileSizeLimit;
                         }
                         else //for EMLs
                         {
@@ -456,7 +456,7 @@ namespace RalneLio.Tools.OutlookComponent
                             if (p_ExpInfoObj != null && p_ExpInfoObj.IsSplitPSTSelected)
                                 createParams.SizeLimit = p_ExpInfoObj.SplitCount;
                             else
-                                createParams.SizeLimit = 19;
+                                createParams.SizeLimit = (long)TORTEZA.Writer.CommonMessageLiterals.PSTMaxFileSizeLimit;
                         }
                         else
                         {
